@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SoundSwitch : MonoBehaviour {
+
+	void Start () {
+	
+		if(GamepadCam.usingGamePad)
+		{
+			UnityEngine.WiiU.AudioSourceOutput.AssignExclusively(GetComponent<AudioSource> (), UnityEngine.WiiU.AudioOutput.DRC);
+		}else{
+			UnityEngine.WiiU.AudioSourceOutput.AssignExclusively(GetComponent<AudioSource> (), UnityEngine.WiiU.AudioOutput.TV);
+		}
+	}
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DelveLogoID : MonoBehaviour 
+{
+	public GUITexture tx;
+
+	void Start() 
+	{
+	}
+	
+	void Update() 
+	{
+	}
+}
