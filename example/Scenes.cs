@@ -112,6 +112,7 @@ public static class Scenes
 
         GameObject padCamera = Make("GamepadCam", Vector3.zero);
         padCamera.AddComponent<Camera>();
+        padCamera.AddComponent<DoNotDestroy>();
         GamepadCam pad = padCamera.AddComponent<GamepadCam>();
         pad.gamePadOnSprite = Blank<Sprite>("gamepadOn");
         pad.gamePadOffSprite = Blank<Sprite>("gamepadOff");
