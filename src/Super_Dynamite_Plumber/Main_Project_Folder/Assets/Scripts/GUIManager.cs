@@ -90,12 +90,15 @@ public class GUIManager : MonoBehaviour
 			currentLanguage = Languages.GERMAN;
                 break;
 			case 3:
-			currentLanguage = Languages.SPANISH;
+			currentLanguage = Languages.ITALIAN;
                 break;
 			case 4:
-			currentLanguage = Languages.DUTCH;
+			currentLanguage = Languages.SPANISH;
                 break;
 			case 5:
+			currentLanguage = Languages.DUTCH;
+                break;
+			case 6:
 			currentLanguage = Languages.PORTUGEUSE;
                 break;
             }
