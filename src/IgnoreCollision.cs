@@ -11,7 +11,7 @@ public class IgnoreCollision : MonoBehaviour {
 
 	void ignoreCollision(string aTag)
 	{
-		GameObject[] ignoreObjects = GameObject.FindGameObjectsWithTag(tag);
+		GameObject[] ignoreObjects = GameObject.FindGameObjectsWithTag(aTag);
 		for (int i = 0; i < ignoreObjects.Length; i++)
 		{
 			if (ignoreObjects[i].GetComponent("CharacterController") && ignoreObjects[i] != gameObject)
