@@ -3,7 +3,7 @@ using UnityEngine;
 // The chest of the maker scene: hidden until the scene makes it appear.
 public class SceneChest : MonoBehaviour
 {
-    void Start()
+    void Awake()
     {
         showChest(false);
     }
