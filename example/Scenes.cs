@@ -214,6 +214,9 @@ public static class Scenes
         // The spots that a shift would land on: the nearer plane and the farther one.
         p.blockCheck = Make("blockCheck", new Vector3(0f, 0f, 20f), go.transform).transform;
         p.blockCheck2 = Make("blockCheck2", new Vector3(0f, 0f, -20f), go.transform).transform;
+        // The Y prompt over his head that a key door fades in.
+        p.enterButton = Make("EnterButton", new Vector3(0f, 1f, 0f), go.transform).AddComponent<SpriteRenderer>();
+        p.enterButton.color = Color.clear;
         return p;
     }
 

@@ -47,6 +47,8 @@ public class ShiftBlock : MonoBehaviour {
 		
 		currentPlane = transform.position.z;
 		StartCoroutine ("shiftTimer");
+		if (isActionShift)
+			StopCoroutine ("shiftTimer");
 		
 		originalPlane = currentPlane;
 		

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's physics, kept plain: colliders are axis-aligned boxes (a
 // BoxCollider's size and center, scaled by its transform); a Rigidbody moves by its velocity
-// each fixed step, with gravity when useGravity, and a falling body stops on top of a solid
-// box. Trigger and collision messages go to both sides as boxes begin, keep or stop
-// overlapping; Raycast and OverlapSphere test the same boxes, with layer masks.
+// each fixed step, with gravity when useGravity, a falling body stops on top of a solid
+// box and a rising one lifts the bodies that stand on it. Trigger and collision messages go
+// to both sides as boxes begin, keep or stop overlapping; Raycast and OverlapSphere test
+// the same boxes (triggers left out), with layer masks.
 using System;
 using System.Collections.Generic;
 
@@ -136,7 +137,9 @@ namespace UnityEngine
         }
 
         // The nearest box that the ray enters within maxDistance; a box that holds the
-        // origin is not hit, as in Unity.
+        // origin is not hit, as in Unity. Queries hit no triggers, as the game's physics
+        // settings have it: LevelExitScript puts its trigger on the layer that the player's
+        // wall check casts against, and the player must walk into it.
         static bool Cast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask, out RaycastHit hit)
         {
             hit = new RaycastHit();
@@ -144,6 +147,8 @@ namespace UnityEngine
             float best = maxDistance;
             foreach (Collider c in Colliders(layerMask))
             {
+                if (c.isTrigger)
+                    continue;
                 Vector3 min, max;
                 c.Box(out min, out max);
                 if (Inside(origin, min, max))
@@ -185,6 +190,8 @@ namespace UnityEngine
             List<Collider> found = new List<Collider>();
             foreach (Collider c in Colliders(layerMask))
             {
+                if (c.isTrigger)
+                    continue;
                 Vector3 min, max;
                 c.Box(out min, out max);
                 Vector3 nearest = new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
@@ -228,6 +235,9 @@ namespace UnityEngine
             foreach (Collider c in body.GetComponents<Collider>())
                 if (c.active && !c.isTrigger)
                     own = c;
+            if (own != null && step.y > 0f)
+                foreach (Rigidbody rider in Riders(own, all))
+                    rider.transform.position += new Vector3(0f, step.y, 0f);
             body.transform.position += step;
             if (own == null || step.y >= 0f)
                 return;
@@ -249,6 +259,25 @@ namespace UnityEngine
                 body.transform.position += new Vector3(0f, landOn - min.y, 0f);
                 body.velocity.y = 0f;
             }
+        }
+
+        // The bodies that stand on a box: a rising body lifts them with it.
+        static List<Rigidbody> Riders(Collider under, List<Collider> all)
+        {
+            Vector3 min, max;
+            under.Box(out min, out max);
+            List<Rigidbody> riders = new List<Rigidbody>();
+            foreach (Collider c in all)
+            {
+                Rigidbody r = c.attachedRigidbody;
+                if (c.isTrigger || r == null || r.isKinematic || r == under.attachedRigidbody || riders.Contains(r) || ignored.Contains(new KeyValuePair<Collider, Collider>(under, c)))
+                    continue;
+                Vector3 cmin, cmax;
+                c.Box(out cmin, out cmax);
+                if (Math.Abs(cmin.y - max.y) <= Touch && cmin.x < max.x && cmax.x > min.x && cmin.z < max.z && cmax.z > min.z)
+                    riders.Add(r);
+            }
+            return riders;
         }
 
         static void Contacts(List<Collider> all)
