@@ -10,8 +10,8 @@ public class LevelObjectTests
 {
     static readonly Vector3 Entry = new Vector3(0f, 3f, 0f);
 
-    // Boots (with one saved int) with the builder adding the job's objects to `level`, then goes there through
-    // level 2, so that Poncho is past the menu's sitting intro.
+    // Boots (with one saved int) with the builder adding the job's objects to `level`, then
+    // goes there through level 2, so that Poncho is past the menu's sitting intro.
     static PlatformerPlayerPlus Enter(int level, Action build, string savedInt = null, int value = 1)
     {
         Scenes.Boot();
@@ -65,7 +65,7 @@ public class LevelObjectTests
     static InventoryManager Inventory { get { return InventoryManager.theInventoryManager; } }
     static GameManager Gm { get { return GameManager.theGameManager; } }
 
-    // L1: a key's trigger; the key reads which one it is from its name.
+    // L1: a blue key's trigger; it is saved under its name.
     static Key KeyAt(string name, float x)
     {
         Key key = Thing(name, new Vector3(x, 3f, 0f), Vector3.one).AddComponent<Key>();
@@ -117,6 +117,7 @@ public class LevelObjectTests
         Assert.Equal("DoorOpening", Sfx(MusicManager.theMusicManager.sfxAudio));
         Assert.Equal("true", PlayerPrefs.GetString("objects.Door10a"));
         Host.Run(3.5f);
+        Assert.Equal(Color.white, PlatformerPlayerPlus.thePlayer.enterButton.color);
         Assert.False(door.GetComponent<BoxCollider>().enabled);
         Assert.Equal(new Vector3(-3f, -11f, -1f), door.transform.position);
 
@@ -166,7 +167,7 @@ public class LevelObjectTests
     {
         // Poncho arrives inside the exit: ignored; out and in again later: he leaves.
         Enter(11, () => Exit(0f));
-        Assert.Equal(GameManager.gameState.STATE_PLAYING_LEVEL, Gm.currentGameState);
+        Assert.Equal(11, Host.Level);
         WalkTo(1f);
         WalkTo(0f);
         Assert.True(Scenes.WaitForLevel(4, 5f));
@@ -411,10 +412,14 @@ public class LevelObjectTests
         Host.Run(1.2f);
         for (int i = 0; i < 4; i++)
         {
+            Host.Run(i > 0 ? 2.9f : 0f);
             planes[i] = block.transform.position.z;
-            Host.Run(2.9f);
         }
         Assert.Equal(new[] { 20f, 0f, -20f, 0f }, planes);
+        AudioSource audio = block.GetComponent<AudioSource>();
+        Assert.Equal(block.shiftClip, audio.lastOneShot);
+        Assert.Equal(1.4f, audio.pitch);
+        Assert.Equal(0, block.GetComponent<Animator>().GetInteger("BlockType"));
         NoErrors();
     }
 
@@ -495,20 +500,48 @@ public class LevelObjectTests
     }
 
     [Fact]
+    public void L13_SlidingPlatformTurnsBackAtABlock()
+    {
+        AutoSlide slide = null;
+        Enter(20, () =>
+        {
+            slide = Slide(-10f, 0.05f);
+            slide.minXPosition = -30f;
+            slide.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+            GameObject block = Scenes.Make("Block", new Vector3(-13f, 3f, 0f));
+            Scenes.Box(block, Vector3.one);
+            block.AddComponent<SpriteRenderer>();
+            block.AddComponent<GreyOnCameraClose>();
+        });
+        Assert.InRange(slide.transform.position.x, -12.1f, -11.9f);
+        Assert.Equal(slide.clip, slide.theAudio2.lastOneShot);
+        Host.Run(2f);
+        Assert.True(slide.transform.position.x > -11.5f);
+        NoErrors();
+    }
+
+    // L14: a button at x that slides the layer from x 10 to 16.
+    static ShiftLayerButton LayerButton(string name, float x, GameObject layer = null)
+    {
+        if (layer == null)
+        {
+            layer = Scenes.Make("Layer", new Vector3(10f, 5f, 0f));
+            layer.AddComponent<AudioSource>();
+        }
+        ShiftLayerButton button = Scenes.Make(name, new Vector3(x, 3f, 0f)).AddComponent<ShiftLayerButton>();
+        Scenes.Box(button.gameObject, Vector3.one, true);
+        button.layerObject = layer;
+        button.targetPosition = new Vector3(16f, 5f, 0f);
+        button.movingClip = Clip("layer moving");
+        button.boomClip = Clip("layer boom");
+        return button;
+    }
+
+    [Fact]
     public void L14_LayerSlideButton()
     {
         ShiftLayerButton button = null;
-        Enter(21, () =>
-        {
-            GameObject layer = Scenes.Make("Layer", new Vector3(10f, 5f, 0f));
-            layer.AddComponent<AudioSource>();
-            button = Scenes.Make("LayerButton", new Vector3(-3f, 3f, 0f)).AddComponent<ShiftLayerButton>();
-            Scenes.Box(button.gameObject, Vector3.one, true);
-            button.layerObject = layer;
-            button.targetPosition = new Vector3(16f, 5f, 0f);
-            button.movingClip = Clip("layer moving");
-            button.boomClip = Clip("layer boom");
-        });
+        Enter(21, () => button = LayerButton("LayerButton", -3f));
         WalkTo(-3f);
         Host.Run(2.5f);
         Assert.Equal(new Vector3(16f, 5f, 0f), button.layerObject.transform.position);
@@ -522,6 +555,20 @@ public class LevelObjectTests
         Host.Run(2.5f);
         Assert.Equal(new Vector3(10f, 5f, 0f), button.layerObject.transform.position);
         Assert.Equal(0, PlayerPrefs.GetInt("21layer10LayerButton"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void L14_TheLayersOtherButtonSlidesItBack()
+    {
+        GameObject layer = null;
+        Enter(24, () => layer = LayerButton("ButtonB", -8f, LayerButton("ButtonA", -3f).layerObject).layerObject);
+        WalkTo(-3f);
+        Host.Run(2.5f);
+        Assert.Equal(16f, layer.transform.position.x);
+        WalkTo(-8f);
+        Host.Run(2.5f);
+        Assert.Equal(10f, layer.transform.position.x);
         NoErrors();
     }
 }
