@@ -139,6 +139,7 @@ public class LevelObjectTests
         Assert.True(door.GetComponent<BoxCollider>().enabled);
         Assert.Equal(Color.clear, p.enterButton.color);
         Assert.False(PlayerPrefs.HasKey("objects.Door10b"));
+        NoErrors();
     }
 
     static LevelExitScript Exit(float x)
@@ -171,6 +172,7 @@ public class LevelObjectTests
         WalkTo(1f);
         WalkTo(0f);
         Assert.True(Scenes.WaitForLevel(4, 5f));
+        NoErrors();
     }
 
     // L4: a smashable tile at x -6, standing 3 above the floor, its trigger over it, and
@@ -233,6 +235,7 @@ public class LevelObjectTests
         Assert.True(tile);
         Assert.False(below.activated);
         Assert.False(PlayerPrefs.HasKey("Tile12"));
+        NoErrors();
     }
 
     [Fact]
