@@ -46,9 +46,7 @@ public class ShiftBlock : MonoBehaviour {
 		theBlock = GetComponent<GreyOnCameraClose> ();
 		
 		currentPlane = transform.position.z;
-		StartCoroutine ("shiftTimer");
-		if (isActionShift)
-			StopCoroutine ("shiftTimer");
+		if (!isActionShift) StartCoroutine ("shiftTimer");
 		
 		originalPlane = currentPlane;
 		

@@ -51,10 +51,8 @@ namespace Stubs
             if (statics == null)
             {
                 statics = new Dictionary<FieldInfo, object>();
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (Assembly a in GameAssemblies())
                 {
-                    if (a == typeof(Engine).Assembly || !Array.Exists(a.GetReferencedAssemblies(), r => r.Name == typeof(Engine).Assembly.GetName().Name))
-                        continue;
                     foreach (Type t in a.GetTypes())
                         foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                             if (!f.IsLiteral && !f.IsInitOnly && !t.ContainsGenericParameters)
@@ -63,6 +61,25 @@ namespace Stubs
             }
             foreach (KeyValuePair<FieldInfo, object> s in statics)
                 s.Key.SetValue(null, Copy(s.Value));
+        }
+
+        // Every assembly built on the stand-in, loaded now so that its statics are seen before
+        // anything runs in it.
+        static List<Assembly> GameAssemblies()
+        {
+            string stubs = typeof(Engine).Assembly.GetName().Name;
+            List<Assembly> found = new List<Assembly>();
+            Queue<Assembly> next = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            while (next.Count > 0)
+            {
+                Assembly a = next.Dequeue();
+                if (a == typeof(Engine).Assembly || found.Contains(a) || !Array.Exists(a.GetReferencedAssemblies(), r => r.Name == stubs))
+                    continue;
+                found.Add(a);
+                foreach (AssemblyName r in a.GetReferencedAssemblies())
+                    next.Enqueue(Assembly.Load(r));
+            }
+            return found;
         }
 
         static object Copy(object value) { return value is Array ? ((Array)value).Clone() : value; }
