@@ -218,8 +218,9 @@ namespace UnityEngine
 
         public static float value { get { return (float)source.NextDouble(); } }
 
-        // The int form leaves out max; the float form can reach it.
-        public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
+        // The int form leaves out max (with min above max: from min down to just above max);
+        // the float form can reach it.
+        public static int Range(int min, int max) { return max == min ? min : max > min ? source.Next(min, max) : min - source.Next(0, min - max); }
 
         public static float Range(float min, float max)
         {
