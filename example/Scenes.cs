@@ -32,13 +32,20 @@ public static class Scenes
     {
         Boot();
         WaitForLevel(0, 1f);
+        GameManager.theGameManager.ponchoTargetPlane = plane;
+        Go(level, entry);
+        return PlatformerPlayerPlus.thePlayer;
+    }
+
+    // Leaves the current scene for a level, through the game manager as a level exit does,
+    // and runs until that level plays.
+    public static bool Go(int level, Vector3 entry)
+    {
         GameManager gm = GameManager.theGameManager;
         gm.nextScene = level;
         gm.ponchoEntryPosition = entry;
-        gm.ponchoTargetPlane = plane;
         gm.currentGameState = GameManager.gameState.STATE_ENDING_LEVEL;
-        WaitForLevel(level, 10f);
-        return PlatformerPlayerPlus.thePlayer;
+        return WaitForLevel(level, 15f);
     }
 
     // Runs frames until the level is loaded and has played a frame, or the seconds are up.

@@ -145,7 +145,7 @@ public class FlowTests
         Assert.Equal(new Vector3(0f, 3f, 0f), PlatformerPlayerPlus.thePlayer.transform.position);
     }
 
-    // Ends the level the way a level exit does; Go also runs until the next one plays.
+    // Ends the level the way a level exit does; Scenes.Go also runs until the next one plays.
     static void End(int level, Vector3 entry = default(Vector3))
     {
         GameManager gm = GameManager.theGameManager;
@@ -154,11 +154,6 @@ public class FlowTests
         gm.currentGameState = GameManager.gameState.STATE_ENDING_LEVEL;
     }
 
-    static bool Go(int level, Vector3 entry)
-    {
-        End(level, entry);
-        return Scenes.WaitForLevel(level, 15f);
-    }
 
     // The console starting the game on the main menu, after the setup given.
     static inputManagerMenuScript Menu(System.Action setup)
@@ -190,7 +185,7 @@ public class FlowTests
         Host.Run(2f);
         foreach (int scene in new[] { 5, 6, 7, 23, 51, 54, 55, 56, 0 })
         {
-            Assert.True(Go(scene, new Vector3(0f, 3f, 0f)), "scene " + scene);
+            Assert.True(Scenes.Go(scene, new Vector3(0f, 3f, 0f)), "scene " + scene);
             Host.Run(1f);
             Assert.Null(Object.FindObjectOfType<PlatformerPlayerPlus>());
         }
@@ -263,7 +258,7 @@ public class FlowTests
         // Thrown up on arrival, Poncho is still in the air when the timer ends.
         Scenes.Play(1, new Vector3(0f, 3f, 0f));
         GameManager.theGameManager.ponchoEntryVelocity = new Vector3(0f, 40f, 0f);
-        Assert.True(Go(2, new Vector3(0f, 3f, 0f)));
+        Assert.True(Scenes.Go(2, new Vector3(0f, 3f, 0f)));
         PlayerPrefs.DeleteAll();
         Host.Run(2.1f);
         Assert.False(PlatformerPlayerPlus.thePlayer.grounded);
@@ -364,7 +359,7 @@ public class FlowTests
         gm.unlockWorldMapNode(12);
         Assert.Equal(1, PlayerPrefs.GetInt("MapNode12"));
         Assert.False(gm.worldMapSeen || PlayerPrefs.HasKey("MapSeen"));
-        Assert.True(Go(6, Vector3.zero));
+        Assert.True(Scenes.Go(6, Vector3.zero));
         Assert.True(gm.worldMapSeen);
         Assert.Equal(1, PlayerPrefs.GetInt("MapSeen"));
 

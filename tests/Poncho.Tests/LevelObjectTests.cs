@@ -23,15 +23,10 @@ public class LevelObjectTests
         return Go(level, Entry);
     }
 
-    // Leaves for a level as an exit does, and plays it past its first seconds (the game
-    // manager's camera check runs 2 s after arrival).
+    // Leaves for a level as an exit does, and plays it past its first seconds.
     static PlatformerPlayerPlus Go(int level, Vector3 entry)
     {
-        GameManager gm = GameManager.theGameManager;
-        gm.nextScene = level;
-        gm.ponchoEntryPosition = entry;
-        gm.currentGameState = GameManager.gameState.STATE_ENDING_LEVEL;
-        Assert.True(Scenes.WaitForLevel(level, 10f));
+        Assert.True(Scenes.Go(level, entry));
         Host.Run(2.1f);
         return PlatformerPlayerPlus.thePlayer;
     }

@@ -17,11 +17,7 @@ public class LevelObjectTests2
         Host.Language = language;
         Host.Run(2.5f);
         Host.SceneBuilder = l => { Scenes.Build(l); if (l == level) build(); };
-        GameManager gm = GameManager.theGameManager;
-        gm.nextScene = level;
-        gm.ponchoEntryPosition = new Vector3(0f, 3f, 0f);
-        gm.currentGameState = GameManager.gameState.STATE_ENDING_LEVEL;
-        Assert.True(Scenes.WaitForLevel(level, 10f));
+        Assert.True(Scenes.Go(level, new Vector3(0f, 3f, 0f)));
         Host.Run(8f);
         return PlatformerPlayerPlus.thePlayer;
     }

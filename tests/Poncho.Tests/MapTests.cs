@@ -68,14 +68,10 @@ public class MapTests
     }
 
     // Through the game manager, as a level exit does; then the new scene plays for 3 s, past
-    // its fade from black (the game manager's camera check runs 2 s into a scene).
+    // its fade from black.
     static void Go(int level, Vector3 entry, float stay = 3f)
     {
-        GameManager gm = GameManager.theGameManager;
-        gm.nextScene = level;
-        gm.ponchoEntryPosition = entry;
-        gm.currentGameState = GameManager.gameState.STATE_ENDING_LEVEL;
-        Assert.True(Scenes.WaitForLevel(level, 10f));
+        Assert.True(Scenes.Go(level, entry));
         Host.Run(stay);
     }
 

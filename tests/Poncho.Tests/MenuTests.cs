@@ -22,11 +22,7 @@ public class MenuTests
     // Leaves the current scene for another, as a level exit does.
     static void Go(int level, Vector3 entry)
     {
-        GameManager gm = GameManager.theGameManager;
-        gm.nextScene = level;
-        gm.ponchoEntryPosition = entry;
-        gm.currentGameState = GameManager.gameState.STATE_ENDING_LEVEL;
-        Assert.True(Scenes.WaitForLevel(level, 10f));
+        Assert.True(Scenes.Go(level, entry));
     }
 
     // Poncho standing in level 1, past the intro's sitting.

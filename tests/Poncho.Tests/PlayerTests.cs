@@ -10,13 +10,11 @@ public class PlayerTests
 {
     const string Sfx = "PonchoAssets/Sound/SFX/";
 
-    // A level entered from the main menu, run past the intro's sitting. The menu's GamePad
-    // camera check, left behind within its first 2 s, logs an error that is not the player's.
+    // A level entered from the main menu, run past the intro's sitting.
     static PlatformerPlayerPlus Enter(int level, Vector3 entry)
     {
         PlatformerPlayerPlus poncho = Scenes.Play(level, entry);
         Host.Run(8f);
-        Host.Errors.Clear();
         return poncho;
     }
 
@@ -30,10 +28,7 @@ public class PlayerTests
     static PlatformerPlayerPlus Arrive(int level, Vector3 entry)
     {
         Scenes.Play(1, entry);
-        GameManager gm = GameManager.theGameManager;
-        gm.nextScene = level;
-        gm.currentGameState = GameManager.gameState.STATE_ENDING_LEVEL;
-        Assert.True(Scenes.WaitForLevel(level, 10f));
+        Assert.True(Scenes.Go(level, entry));
         return PlatformerPlayerPlus.thePlayer;
     }
 
@@ -434,7 +429,6 @@ public class PlayerTests
         PlatformerPlayerPlus poncho = Arrive(25, new Vector3(0f, 3f, 0f));
         Host.Axis("Horizontal", 1f);
         Host.Run(38f);
-        Host.Errors.Clear();
         Assert.Equal(PlatformerPlayerPlus.ponchoState.STATE_CANNOT_MOVE, PlatformerPlayerPlus.currentPonchoState);
         Assert.Equal(0f, poncho.transform.position.x, 2);
         Host.Run(4f);
