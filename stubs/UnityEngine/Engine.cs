@@ -419,7 +419,6 @@ namespace UnityEngine
         internal static void Frame(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.frameDeltaTime = dt * Time.timeScale;
             Time.time += Time.frameDeltaTime;
             Time.timeSinceLevelLoad += Time.frameDeltaTime;

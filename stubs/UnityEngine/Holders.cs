@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         public Material() { }
@@ -18,7 +17,6 @@ namespace UnityEngine
         public Material(Material source)
         {
             color = source.color;
-            mainTexture = source.mainTexture;
             colors = new Dictionary<string, Color>(source.colors);
             name = source.name;
         }
@@ -134,7 +132,7 @@ namespace UnityEngine
             get
             {
                 foreach (Object o in Engine.FindAll(typeof(Camera)))
-                    if (((Camera)o).enabled && ((Camera)o).CompareTag("MainCamera"))
+                    if (((Camera)o).enabled && ((Camera)o).tag == "MainCamera")
                         return (Camera)o;
                 return null;
             }
@@ -182,7 +180,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public float spatialBlend;
         public float time;
         [NonSerialized] internal bool playing;

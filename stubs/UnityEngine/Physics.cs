@@ -14,7 +14,7 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        public Rigidbody attachedRigidbody
+        internal Rigidbody attachedRigidbody
         {
             get
             {
@@ -82,18 +82,14 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public Vector3 relativeVelocity;
 
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
 
         public Transform transform { get { return collider.transform; } }
     }
@@ -108,20 +104,10 @@ namespace UnityEngine
         internal static HashSet<KeyValuePair<Collider, Collider>> ignored = new HashSet<KeyValuePair<Collider, Collider>>();
         internal static Dictionary<KeyValuePair<Collider, Collider>, bool> touching = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
 
-        public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
-
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+        public static void IgnoreCollision(Collider collider1, Collider collider2)
         {
-            if (ignore)
-            {
-                ignored.Add(new KeyValuePair<Collider, Collider>(collider1, collider2));
-                ignored.Add(new KeyValuePair<Collider, Collider>(collider2, collider1));
-            }
-            else
-            {
-                ignored.Remove(new KeyValuePair<Collider, Collider>(collider1, collider2));
-                ignored.Remove(new KeyValuePair<Collider, Collider>(collider2, collider1));
-            }
+            ignored.Add(new KeyValuePair<Collider, Collider>(collider1, collider2));
+            ignored.Add(new KeyValuePair<Collider, Collider>(collider2, collider1));
         }
 
         static List<Collider> Colliders(int layerMask)
@@ -172,8 +158,6 @@ namespace UnityEngine
                 {
                     best = enter;
                     hit.collider = c;
-                    hit.distance = enter;
-                    hit.point = origin + d * enter;
                 }
             }
             return hit.collider != null;
@@ -322,10 +306,8 @@ namespace UnityEngine
                 Deliver(b, "OnTrigger" + phase, a);
                 return;
             }
-            Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
-            Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
-            Deliver(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = vb - va });
-            Deliver(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = va - vb });
+            Deliver(a, "OnCollision" + phase, new Collision { collider = b });
+            Deliver(b, "OnCollision" + phase, new Collision { collider = a });
         }
 
         static void Deliver(Collider to, string message, object arg)

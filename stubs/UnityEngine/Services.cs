@@ -13,7 +13,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static float frameDeltaTime;
-        internal static float unscaledDeltaTime;
         internal static int frameCount;
 
         public static float time;
@@ -25,7 +24,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            frameDeltaTime = unscaledDeltaTime = time = timeSinceLevelLoad = 0f;
+            frameDeltaTime = time = timeSinceLevelLoad = 0f;
             frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
@@ -169,13 +168,11 @@ namespace UnityEngine
     {
         public static int width = 1280;
         public static int height = 720;
-        internal static bool fullScreen;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
     }
 
