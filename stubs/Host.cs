@@ -130,6 +130,14 @@ namespace Stubs
                 UnityEngine.Input.buttons.Remove(name);
         }
 
+        public static void Key(KeyCode key, bool down)
+        {
+            if (down)
+                UnityEngine.Input.keys.Add(key);
+            else
+                UnityEngine.Input.keys.Remove(key);
+        }
+
         public static void Pad(GamePadButton button, bool down)
         {
             if (down)
