@@ -45,7 +45,8 @@ namespace Stubs
             RestoreStatics();
         }
 
-        // The game's static fields go back to the values they had before the first run.
+        // The game's static fields (those of the assemblies that declare its MonoBehaviours) go
+        // back to the values they had before the first run; the caller's own statics stay.
         static void RestoreStatics()
         {
             if (statics == null)
@@ -79,6 +80,7 @@ namespace Stubs
                 foreach (AssemblyName r in a.GetReferencedAssemblies())
                     next.Enqueue(Assembly.Load(r));
             }
+            found.RemoveAll(a => !Array.Exists(a.GetTypes(), t => t.IsSubclassOf(typeof(MonoBehaviour))));
             return found;
         }
 
@@ -98,6 +100,9 @@ namespace Stubs
         public static int GraphicsMemory { set { SystemInfo.graphicsMemorySize = value; } }
 
         public static void Load(int level) { Engine.LoadNow(level); }
+
+        // The host's program ends: as Unity's player does, it writes the PlayerPrefs.
+        public static void Quit() { Application.Quit(); }
 
         // Objects made inside this scope are prefabs: assets that nothing updates until
         // Instantiate copies them into the scene.

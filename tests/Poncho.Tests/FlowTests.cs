@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Stubs;
 using UnityEngine;
 using UnityEngine.WiiU;
@@ -77,11 +78,14 @@ public class FlowTests
     [Fact]
     public void F5_MainMenu()
     {
-        // With a save: Continue goes to the saved level, position and plane.
+        // With a save from an earlier run: Continue goes to the saved level, position and plane.
+        string file = Path.GetTempFileName();
         Host.Reset();
+        Host.PrefsFile = file;
         SaveAt(3, new Vector3(4f, 5f, -20f), 1);
-        Host.SceneBuilder = Scenes.Build;
-        Host.Load(0);
+        Host.Quit();
+        Scenes.Boot(file);
+        File.Delete(file);
         inputManagerMenuScript menu = Object.FindObjectOfType<inputManagerMenuScript>();
         Host.Run(1f);
         Assert.Equal("Continue", menu.startGameText.text);
@@ -232,10 +236,17 @@ public class FlowTests
     [Fact]
     public void F4_Autosave()
     {
+        string file = Path.GetTempFileName();
         Scenes.Play(3, new Vector3(2f, 3f, -20f), 1);
+        Host.PrefsFile = file;
         Host.Run(1.8f);
         Assert.False(PlayerPrefs.HasKey("currentLevel"));
         Host.Run(0.4f);
+
+        // The save reaches the file when the program ends, and a new boot reads it back.
+        Host.Quit();
+        Scenes.Boot(file);
+        File.Delete(file);
         Assert.Equal(3, PlayerPrefs.GetInt("currentLevel"));
         Assert.Equal(2f, PlayerPrefs.GetFloat("currentPonchoX"), 2);
         Assert.Equal(3f, PlayerPrefs.GetFloat("currentPonchoY"), 2);
