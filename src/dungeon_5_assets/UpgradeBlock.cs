@@ -71,7 +71,7 @@ public class UpgradeBlock : MonoBehaviour {
         if (isCenterBlock)
         {
             currentlySelected = true; // When the computer is first loaded, the middle part is default selected for us.
-            if (currentBlockStatus == blockStatus.BLOCK_HIDDEN && currentBlockStatus != blockStatus.BLOCK_UNLOCKED)
+            if (currentBlockStatus == blockStatus.BLOCK_HIDDEN && currentBlockStatus != blockStatus.BLOCK_UNLOCKED && !PlayerPrefs.HasKey("upgrades." + gameObject.name))
             {
                 setStatus(blockStatus.BLOCK_LOCKED);
             }

@@ -469,7 +469,7 @@ public class MapTests
     [Fact]
     public void W9_UpgradeBlocks()
     {
-        ToGrid(() => { PlayerPrefs.SetInt("upgrades.East", 1); PlayerPrefs.SetInt("upgrades.Ring3", 2); });
+        ToGrid(() => { PlayerPrefs.SetInt("upgrades.East", 1); PlayerPrefs.SetInt("upgrades.Ring3", 2); PlayerPrefs.SetInt("upgrades.Center", 2); });
         int[] prices = { 10, 25, 25, 25, 25, 35, 75, 150, 300, 525 };
         for (int i = 0; i < Grid.Length; i++)
         {
@@ -486,6 +486,8 @@ public class MapTests
         Assert.Equal(UpgradeBlock.blockStatus.BLOCK_HIDDEN, ring2.currentBlockStatus);
         Assert.False(ring2.transform.Find("Powercell").GetComponent<Renderer>().enabled);
         Assert.Equal(0, Status("Ring2"));
+        Assert.Equal(UpgradeBlock.blockStatus.BLOCK_UNLOCKED, blocks["Center"].currentBlockStatus);
+        Assert.Equal(2, Status("Center"));
         Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1f), east.GetComponent<Renderer>().material.color);
         Assert.Equal(Color.white, blocks["Center"].GetComponent<Renderer>().material.color);
         Assert.Empty(Host.Errors);

@@ -231,7 +231,7 @@ public class MenuTests
     {
         Boot(() => Host.Language = SystemLanguage.German);
         Assert.Equal(GUIManager.Languages.GERMAN, Gui.currentLanguage);
-        for (int saved = 1; saved <= 6; saved++)
+        for (int saved = 0; saved <= 6; saved++)
         {
             Boot(() => { Host.Language = SystemLanguage.German; PlayerPrefs.SetInt("theLanguage", saved); });
             Assert.Equal(saved, (int)Gui.currentLanguage);

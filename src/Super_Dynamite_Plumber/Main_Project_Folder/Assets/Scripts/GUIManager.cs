@@ -49,7 +49,7 @@ public class GUIManager : MonoBehaviour
         //Set the game language
         //If the language hasn't been set before, set it to whichever language is the system language.
         //Otherwise simply set it to the value stored in player prefs.
-        if (PlayerPrefs.GetInt("theLanguage", 0) == 0)
+        if (!PlayerPrefs.HasKey("theLanguage"))
         {
             switch(Application.systemLanguage)
             {
