@@ -64,8 +64,8 @@ namespace Stubs
                 s.Key.SetValue(null, Copy(s.Value));
         }
 
-        // Every assembly built on the stand-in, loaded now so that its statics are seen before
-        // anything runs in it.
+        // Every assembly built on the stand-in that declares MonoBehaviours (the game's), loaded
+        // now so that its statics are seen before anything runs in it.
         static List<Assembly> GameAssemblies()
         {
             string stubs = typeof(Engine).Assembly.GetName().Name;
