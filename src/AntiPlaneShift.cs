@@ -60,6 +60,11 @@ public class AntiPlaneShift : MonoBehaviour
                     }
                 }
             }     
+            if (blocking)
+            {
+                blocking = false;
+                player.isInAntiField = false;
+            }
         }
          
 	}

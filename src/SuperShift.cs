@@ -80,6 +80,8 @@ public class SuperShift : MonoBehaviour {
 	}
 	void OnTriggerExit (Collider c) {
 	
+		if(!c.GetComponent<PlatformerPlayerPlus>())
+			return;
 		listening = false;
 		StopCoroutine("fadeColour");
 		StopCoroutine("fadeColourOut");

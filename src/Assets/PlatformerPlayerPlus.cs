@@ -269,7 +269,7 @@ public class PlatformerPlayerPlus : MonoBehaviour
 		jumpForce = 7.85f;
 
 		blockUpdateColours = true;
-		StartCoroutine(blockTimer());
+		StartCoroutine("blockTimer");
 
 		audioSwitch();
 		StartCoroutine("UpdateCurrentZPosition");
@@ -980,7 +980,8 @@ public class PlatformerPlayerPlus : MonoBehaviour
 				}
 			}
 		}
-		UpdateCamera();
+		if (GameManager.theGameManager.currentScene != 56)
+			UpdateCamera();
 	}
 
 	private bool canPlaneShift(bool isUp)
@@ -1683,7 +1684,7 @@ public System.Collections.IEnumerator startDeathCounter()
 		float aTime = 2.05f;
 		
 		blockUpdateColours = true;
-		StartCoroutine(blockTimer());
+		StartCoroutine("blockTimer");
 		
 		float t = 0;
 		while (t < 1.0f)

@@ -88,7 +88,8 @@ public class AutoSlide : MonoBehaviour
 
 	void OnTriggerExit(Collider c) 
 	{
-		StartCoroutine("groundedTimer");
+		if (c.gameObject.layer == 14)
+			StartCoroutine("groundedTimer");
 	}
 
 	IEnumerator groundedTimer() 

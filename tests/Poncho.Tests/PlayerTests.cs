@@ -222,8 +222,8 @@ public class PlayerTests
     public void P5_AntiShiftField()
     {
         PlatformerPlayerPlus poncho = Standing();
-        AntiPlaneShift right = Scenes.Make("AntiShiftRight", new Vector3(-2f, 3f, 0f)).AddComponent<AntiPlaneShift>();
-        AntiPlaneShift left = Scenes.Make("AntiShiftLeft", new Vector3(2f, 3f, 0f)).AddComponent<AntiPlaneShift>();
+        AntiPlaneShift right = Scenes.Make("AntiShiftRight", new Vector3(-2f, 2f, 0f)).AddComponent<AntiPlaneShift>();
+        AntiPlaneShift left = Scenes.Make("AntiShiftLeft", new Vector3(2f, 2f, 0f)).AddComponent<AntiPlaneShift>();
         left.isLeftSide = true;
         left.otherPlaneShift = right;
         ParticleSystem particles = Scenes.Make("AntiShiftParticles", new Vector3(0f, 3f, 0f)).AddComponent<ParticleSystem>();
@@ -238,6 +238,16 @@ public class PlayerTests
         Host.Run(0.5f);
         Assert.Equal(Color.white, particles.startColor);
         Assert.Equal(1f, particles.startSize, 3);
+
+        // A jump above the field's top edge (y 5) takes him out of it; landing, he is back in.
+        Host.Pad(GamePadButton.B, true);
+        for (int i = 0; i < 60 && poncho.transform.position.y < 5.2f; i++)
+            Host.Frame();
+        Host.Frame();
+        Assert.False(poncho.isInAntiField);
+        Host.Pad(GamePadButton.B, false);
+        Host.Run(1f);
+        Assert.True(poncho.isInAntiField);
 
         // Walking out of the field lets him shift again.
         Host.Axis("Horizontal", 1f);

@@ -386,10 +386,13 @@ public class StoryTests
     public void S6_KeepingTheHeartEndsInTheEmptyForest()
     {
         Reach(56);
+        // A Poncho that the scene holds keeps his camera as it is.
+        Object.Instantiate(GameManager.theGameManager.originalPoncho);
         Host.Run(22f);
         Assert.Equal(0, Risen.Sum(Clones));
         Assert.True(Alpha("king") < 1f && Alpha("MakerStatue") < 1f && Alpha("Bush") > 0f);
         Assert.True(Scenes.WaitForLevel(51, 12f));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
