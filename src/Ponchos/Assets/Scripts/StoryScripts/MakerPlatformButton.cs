@@ -55,6 +55,8 @@ public class MakerPlatformButton : MonoBehaviour {
 
 	//release animation
 	void OnTriggerExit (Collider collision) {
+		if (collision.gameObject.layer != 14)
+			return;
 		if (isBounceButton == false && isTeleportButton == false && onceOnly == false) 
 		{
 			StartCoroutine ("wait");
