@@ -460,6 +460,13 @@ public class MenuTests
         Assert.True(Host.Outputs(waterfall, AudioOutput.TV));
         Assert.False(Host.Outputs(Music.musicAudio, AudioOutput.GamePad));
         Assert.Empty(Host.Errors);
+
+        // A scene without a game manager, as the insert level.
+        Host.Reset();
+        Host.SceneBuilder = level => Scenes.Cameras();
+        Host.Load(3);
+        Host.Run(6f);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]

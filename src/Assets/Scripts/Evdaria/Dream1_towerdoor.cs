@@ -78,6 +78,11 @@ public class towerdoor : MonoBehaviour {
 
     void OnTriggerExit(Collider c)
     {
+        if (c.gameObject.layer != 14)
+        {
+            return;
+        }
+
         listening = false;
 
         StopCoroutine("fadeColour");

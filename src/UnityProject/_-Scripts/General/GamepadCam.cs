@@ -167,7 +167,7 @@ public class GamepadCam : MonoBehaviour {
 		}
 
 		//Playing Level
-		if(GameManager.theGameManager.currentGameState == GameManager.gameState.STATE_PLAYING_LEVEL &&
+		if(GameManager.theGameManager && GameManager.theGameManager.currentGameState == GameManager.gameState.STATE_PLAYING_LEVEL &&
 		   !IngameMenu.pauseEnabled && !IngameMenuGamepad.pauseEnabled){
 			if(!crossIsClear){
 				theCrossSprite.color = Color.clear;

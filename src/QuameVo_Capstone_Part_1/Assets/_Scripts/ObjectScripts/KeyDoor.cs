@@ -35,6 +35,7 @@ public class KeyDoor : MonoBehaviour
     }
 
     bool listening = false;
+    IEnumerator fade;
     // Update is called once per frame
     void Update()
     {
@@ -98,26 +99,26 @@ public class KeyDoor : MonoBehaviour
         {
             GUIManager.theGuiManager.isVisible(true);
             listening = true;
-            StopCoroutine(PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.clear));
+            StopCoroutine(fade);
 
             switch (theDoorType)
             {
                 case doorTypes.DOOR_BLUE:
                     if (InventoryManager.theInventoryManager.getBlueKeys() > 0)
                     {
-                        StartCoroutine(PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.white));
+                        StartCoroutine(fade = PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.white));
                     }
                     break;
                 case doorTypes.DOOR_GREEN:
                     if (InventoryManager.theInventoryManager.getGreenKeys() > 0)
                     {
-                        StartCoroutine(PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.white));
+                        StartCoroutine(fade = PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.white));
                     }
                     break;
                 case doorTypes.DOOR_RED:
                     if (InventoryManager.theInventoryManager.getRedKeys() > 0)
                     {
-                        StartCoroutine(PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.white));
+                        StartCoroutine(fade = PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.white));
                     }
                     break;
             }
@@ -129,8 +130,8 @@ public class KeyDoor : MonoBehaviour
         if (c.gameObject.layer == 14)
         {
             listening = false;
-            StopCoroutine(PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.clear));
-            StartCoroutine(PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.clear));
+            StopCoroutine(fade);
+            StartCoroutine(fade = PlatformerPlayerPlus.thePlayer.fadeColour(PlatformerPlayerPlus.thePlayer.enterButton, Color.clear));
         }
     }
 

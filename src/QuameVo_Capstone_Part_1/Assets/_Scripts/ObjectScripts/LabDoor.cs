@@ -19,6 +19,7 @@ public class LabDoor : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+        origPositionY = transform.position.y;
         if (!isChiefDoor)
         {
             if (PlatformerPlayerPlus.thePlayer && mainPart)
@@ -28,6 +29,7 @@ public class LabDoor : MonoBehaviour
                     Vector3 newPosition = new Vector3(transform.position.x, transform.position.y - 4.1f, transform.position.z);
                     transform.position = newPosition;
                     moved = true;
+                    movedUp = false;
                 }
             }
         }
@@ -35,7 +37,6 @@ public class LabDoor : MonoBehaviour
         {
             movedUp = false;
         }
-        origPositionY = transform.position.y;
 
 		StartCoroutine ("positionChecker");
 	}

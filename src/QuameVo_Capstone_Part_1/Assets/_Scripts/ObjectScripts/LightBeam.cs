@@ -59,6 +59,7 @@ public class LightBeam : MonoBehaviour {
 
     public void removeLightBeam()
     {
+        StopCoroutine("fadeTextureColourToAlpha");
         StartCoroutine("fadeTextureColourToAlpha", Color.clear);
         fadeOutStarted = true;
         Destroy(this, 8);

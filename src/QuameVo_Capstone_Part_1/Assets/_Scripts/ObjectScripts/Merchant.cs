@@ -128,7 +128,7 @@ public class Merchant : MonoBehaviour
 	//Void for trigger enter
 	void OnTriggerEnter(Collider c)
 	{
-        if (c.GetComponent<BlockActivator>())
+        if (c.GetComponent<BlockActivator>() || c.gameObject.layer != 14)
         {
             return;
         }
@@ -139,6 +139,10 @@ public class Merchant : MonoBehaviour
 
     void OnTriggerExit(Collider c)
     {
+        if (c.GetComponent<BlockActivator>() || c.gameObject.layer != 14)
+        {
+            return;
+        }
         listening = false;
         StopAllCoroutines();
         StartCoroutine(fadeColour(enterButton, Color.clear));

@@ -80,7 +80,7 @@ public class MusicBlock : MonoBehaviour
         randomLight.GetComponent<RandomLightColour>().ChangeColour();
         randomLight.GetComponent<Light>().enabled = true;
 
-        GetComponent<AudioSource>().pitch = 1;
+        GetComponent<AudioSource>().pitch = pitch;
         GetComponent<AudioSource>().PlayOneShot(clip[Random.Range(0, clip.Length)], MusicManager.theMusicManager.maxSFXVolume);
 
         StopCoroutine("waitLight");

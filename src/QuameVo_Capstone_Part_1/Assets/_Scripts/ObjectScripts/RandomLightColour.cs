@@ -10,7 +10,7 @@ public class RandomLightColour : MonoBehaviour
 		Color newColor = new Color(Random.value, Random.value, Random.value, 1);
         if (boldColour)
         {
-            int num = Random.Range(1, 6);
+            int num = Random.Range(1, 7);
             switch (num)
             {
                 //Random bold colour
