@@ -70,7 +70,7 @@ public class Glib : MonoBehaviour
 
             //Random speech sounds
             int randomSpeech;
-            randomSpeech = Random.Range(1, 12);
+            randomSpeech = Random.Range(1, 13);
             if (GameManager.theGameManager.currentScene == 22)
             {
                 randomSpeech = Random.Range(1, 6);
@@ -775,7 +775,7 @@ public class Glib : MonoBehaviour
             sentences[100] = "Vorrei poter dormire.";
             sentences[101] = "Sono ancora utile?";
             sentences[102] = "A volte la mia testa #è tutta annebbiata.";
-            sentences[103] = "Sometimes I feel strange.";
+            sentences[103] = "A volte mi sento strano.";
             sentences[104] = "A volte mi sento strano.";
             sentences[105] = "A volte vorrei potermi #togliere questo cappello.";
             sentences[106] = "Adoro il mio cappello.";
@@ -1344,7 +1344,7 @@ public class Glib : MonoBehaviour
     void setNextSentence()
     {
         previousSentence = whatToSay;
-        whatToSay = sentences[Random.Range(0, sentences.Length - 1)];
+        whatToSay = sentences[Random.Range(0, sentences.Length)];
         if (whatToSay == previousSentence)
         {
             setNextSentence();

@@ -398,6 +398,12 @@ public class FlowTests
         Assert.Equal(FogMode.Exponential, RenderSettings.fogMode);
         Assert.Equal(50f, RenderSettings.fogStartDistance);
         Assert.Equal(120f, RenderSettings.fogEndDistance);
+
+        // A level without the inventory manager gets one.
+        Object.Destroy(InventoryManager.theInventoryManager.gameObject);
+        setup.inventoryManager = GameManager.theGameManager.inventoryManager;
+        Host.Run(0.1f);
+        Assert.NotNull(Object.FindObjectOfType<InventoryManager>());
     }
 
     [Fact]

@@ -222,7 +222,7 @@ public class LevelObjectTests2
         Assert.Equal(6f, bp.transform.position.x);
         Assert.Equal(1f, bp.transform.position.z);
         Assert.Equal(0.3f, Time.timeScale);
-        Assert.Equal("PonchoAssets/Sound/SFX/BLUEPRINT", Clip(MusicManager.theMusicManager.sfxAudio));
+        Assert.Equal("PonchoAssets/Sound/SFX/BLUEPRINT", Clip(MusicManager.theMusicManager.collectionAudio));
         Assert.NotNull(GameObject.Find("Message(Clone)"));
         Assert.Equal(1, PlayerPrefs.GetInt("Chest"));
         Assert.Equal(1, PlayerPrefs.GetInt("smashUnlocked"));
@@ -266,7 +266,7 @@ public class LevelObjectTests2
         Assert.Equal(1, Inventory.getPowercells());
         Assert.Equal(1, PlayerPrefs.GetInt("Powercells"));
         Assert.Equal(1, PlayerPrefs.GetInt("powercellNode1Count"));
-        Assert.Equal("PonchoAssets/Sound/SFX/POWER CELL 2", Clip(MusicManager.theMusicManager.sfxAudio));
+        Assert.Equal("PonchoAssets/Sound/SFX/POWER CELL 2", Clip(MusicManager.theMusicManager.collectionAudio));
         Host.Run(0.5f);
         Assert.False(cell);
         Assert.Equal("true", PlayerPrefs.GetString("objects.Powercell1"));
@@ -427,6 +427,11 @@ public class LevelObjectTests2
         Assert.Equal(1, PlayerPrefs.GetInt("junkyardSceneComplete"));
         Assert.Equal(State.STATE_IDLE, Now);
         Assert.Empty(Host.Errors);
+
+        // Elsewhere the platform's own timer shows the text in the current language.
+        Level(3, () => { m = Maker(); m.blackSprite = Scenes.Make("Black", Vector3.zero).AddComponent<SpriteRenderer>().gameObject; m.MakerTextItalian = Prefab("MakerTextItalian"); }, SystemLanguage.Italian);
+        Put(OnIt, 7f);
+        Assert.True(GameObject.Find("MakerTextItalian(Clone)") && !GameObject.Find("MakerText(Clone)"));
     }
 
     [Fact]

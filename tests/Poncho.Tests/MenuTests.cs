@@ -375,10 +375,11 @@ public class MenuTests
         InventoryManager inventory = InventoryManager.theInventoryManager;
         Host.Axis("Horizontal", 1f);
         Assert.True(Until(() => inventory.getPowercells() == 1, 1f));
-        Assert.Equal("PonchoAssets/Sound/SFX/POWER CELL 2", OneShot(Music.sfxAudio));
-        Assert.Equal(0.8f, Music.sfxAudio.pitch, 3);
+        Assert.Equal("PonchoAssets/Sound/SFX/POWER CELL 2", OneShot(Music.collectionAudio));
+        Assert.Equal(0.8f, Music.collectionAudio.pitch, 3);
         Assert.True(Until(() => inventory.getPowercells() == 2, 1f));
-        Assert.Equal(0.9f, Music.sfxAudio.pitch, 3);
+        Assert.Equal(0.9f, Music.collectionAudio.pitch, 3);
+        Assert.Equal(1f, Music.sfxAudio.pitch);
         Assert.Empty(Host.Errors);
     }
 

@@ -315,7 +315,7 @@ public class StoryTests
         Assert.True(Scenes.WaitForLevel(56, 90f));
     }
 
-    static readonly string[] Cast = { "Glib1New", "Merchant", "king", "brokenRobotWalker", "BlockCritter", "Tribe1" };
+    static readonly string[] Cast = { "Glib1New", "Merchant", "king", "brokenRobotWalker", "brokenRobotWalker 1", "BlockCritter", "Tribe1" };
     static readonly string[] Risen = { "glibHuman", "merchant", "humanking", "minion", "fatty", "tribe" };
     static readonly string[] RisenFields = { "glib", "theMerchant", "king", "Minion", "Rusty", "tribe" };
 
@@ -376,6 +376,7 @@ public class StoryTests
         Assert.True(Risen.All(n => Clone(n)));
         Assert.False(GameObject.Find("king").GetComponent<SpriteRenderer>().enabled);
         Assert.True(Alpha("glibHuman(Clone)") < 1f && Alpha("Lightbeam") > 0.05f && Alpha("Bush") == 0f);
+        Assert.Equal(2, Object.FindObjectsOfType<SpriteRenderer>().Count(r => r.name == "minion(Clone)" && r.color.a < 1f));
         Host.Run(30f);
         Assert.True(Alpha("Plinth0") < 1f && Alpha("Bush") > 0f && !GameObject.Find("Lightbeam"));
         Assert.True(Scenes.WaitForLevel(51, 25f));

@@ -115,7 +115,7 @@ public class MusicManager : MonoBehaviour
       this.isFadingOut = false;
       this.isFadingIn = true;
     }
-    else if (this.theGameManager.previousScene == 19)
+    else if (this.theGameManager.previousScene == 19 && (double) this.musicAudio.volume < (double) this.maxMusicVolume)
     {
       this.isFadingOut = false;
       this.isFadingIn = true;
@@ -366,6 +366,7 @@ public class MusicManager : MonoBehaviour
   {
     string path = "PonchoAssets/Sound/SFX/" + audioFile;
     AudioClip clip = Resources.Load(path, typeof (AudioClip)) as AudioClip;
+    this.sfxAudio.pitch = 1f;
     this.sfxAudio.PlayOneShot(clip);
   }
 
@@ -375,15 +376,14 @@ public class MusicManager : MonoBehaviour
     AudioClip clip = Resources.Load(path, typeof (AudioClip)) as AudioClip;
     this.sfxAudio.pitch = pitch;
     this.sfxAudio.PlayOneShot(clip);
-    this.sfxAudio.pitch = 1f;
   }
 
   public void playCollectionSoundEffect(string audioFile, float pitch)
   {
     string path = "PonchoAssets/Sound/SFX/" + audioFile;
     AudioClip clip = Resources.Load(path, typeof (AudioClip)) as AudioClip;
-    this.sfxAudio.pitch = pitch;
-    this.sfxAudio.PlayOneShot(clip);
+    this.collectionAudio.pitch = pitch;
+    this.collectionAudio.PlayOneShot(clip, this.maxSFXVolume);
   }
 
   private IEnumerator ShouldPlayNewTrack(int time)

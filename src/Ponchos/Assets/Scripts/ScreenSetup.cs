@@ -41,7 +41,7 @@ public class ScreenSetup : MonoBehaviour
 		
 	}
 	
-	void update()
+	void Update()
 	{
         setupManagers();
 	}

@@ -178,7 +178,7 @@ public class MakerPlaform : MonoBehaviour {
         if (sceneTimer > 17 && currentScreenState == makerSceneStates.STATE_TURN_ON)
         {
             currentScreenState++;
-            Instantiate(MakerText);
+            Instantiate(new GameObject[] { MakerText, MakerTextFrench, MakerTextGerman, MakerTextItalian, MakerTextSpanish, MakerTextDutch, MakerTextPortuguese }[(int)GUIManager.theGuiManager.currentLanguage]);
         }
 
 

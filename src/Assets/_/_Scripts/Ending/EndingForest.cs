@@ -112,6 +112,10 @@ public class EndingForest : MonoBehaviour {
                 SpriteRenderer theRenderer = theCharacters[i].GetComponent<SpriteRenderer>();
                 StartCoroutine(fadeCharacter(theRenderer, Color.clear));
             }
+            SpriteRenderer[] theRenderers = FindObjectsOfType<SpriteRenderer>();
+            for (int i = 0; i < theRenderers.Length; i++)
+                if (theRenderers[i].name == "minion(Clone)" && theRenderers[i].gameObject != theCharacters[4])
+                    StartCoroutine(fadeCharacter(theRenderers[i], Color.clear));
 
             yield return new WaitForSeconds(6f);
 
