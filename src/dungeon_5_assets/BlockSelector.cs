@@ -98,16 +98,18 @@ public class BlockSelector : MonoBehaviour {
         {
             initAdjacentBlocks();
             // Colliding with an UpgradeBlock.
-            currentBlock = collision.collider.gameObject.GetComponent<UpgradeBlock>();
+            UpgradeBlock hitBlock = collision.collider.gameObject.GetComponent<UpgradeBlock>();
 
             // Check if the block is hidden
-            if (currentBlock.currentBlockStatus == UpgradeBlock.blockStatus.BLOCK_HIDDEN)
+            if (hitBlock.currentBlockStatus == UpgradeBlock.blockStatus.BLOCK_HIDDEN)
             {
 
                 transform.position = previousPosition; //Revert position, dude. Or, uh, lady...
+                initAdjacentBlocks();
                 GetComponent<AudioSource>().PlayOneShot(cantMoveSound, MusicManager.theMusicManager.maxSFXVolume);
                 return;
             }
+            currentBlock = hitBlock;
 
             // Check that the collider actually hit an UpgradeBlock
             if (currentBlock)

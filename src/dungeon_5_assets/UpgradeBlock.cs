@@ -157,7 +157,7 @@ public class UpgradeBlock : MonoBehaviour {
         }
         if (currentlySelected)
         {
-            transform.localPosition = new Vector3(originalPosition.x, originalPosition.y, originalPosition.z + 0.4f);
+            transform.position = new Vector3(originalPosition.x, originalPosition.y, originalPosition.z + 0.4f);
             GetComponent<Renderer>().material.color = Color.white;
         }
         else

@@ -251,6 +251,18 @@ public class inputManagerMenuScript : MonoBehaviour {
                     allowInput = false;
 
                 }
+                else if (scrollInput < 0)
+                {
+                    selectPosition += 1;
+                    GetComponent<AudioSource>().pitch = 1.2f;
+                    GetComponent<AudioSource>().PlayOneShot(MouseoverSound, 0.4f * MusicManager.theMusicManager.maxSFXVolume);
+                    quitGameText.color = Color.white;
+                    startGameText.color = new Color(0.3f, 0.3f, 0.3f, 1);
+                    newGameText.color = new Color(0.3f, 0.3f, 0.3f, 1);
+                    iTween.PunchScale(quitGameText.gameObject, new Vector3(1.03f, 1.03f, 1.0f), 0.6f);
+                    StartCoroutine("wait", 0.2f);
+                    allowInput = false;
+                }
 
                 //Actually starting the game.
                 if ((WiiUInput.BPressed || Input.GetButtonDown("Jump")))
@@ -281,7 +293,7 @@ public class inputManagerMenuScript : MonoBehaviour {
                     GetComponent<AudioSource>().PlayOneShot(MouseoverSound, MusicManager.theMusicManager.maxSFXVolume * 0.4f);
 
                 }
-                if (WiiUInput.BPressed)
+                if (WiiUInput.BPressed || Input.GetButtonDown("Jump"))
                 {
                     Application.Quit();
                     GetComponent<AudioSource>().pitch = 1.66f;

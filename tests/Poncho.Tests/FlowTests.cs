@@ -109,6 +109,16 @@ public class FlowTests
         Host.Press(GamePadButton.B);
         Assert.True(Scenes.WaitForLevel(7, 2f));
         Assert.False(PlayerPrefs.HasKey("currentLevel"));
+
+        // Quit, down from Play: B quits.
+        Scenes.Boot();
+        Host.Run(10f);
+        Host.Axis("Vertical", -1f);
+        Host.Frame();
+        Host.Axis("Vertical", 0f);
+        Host.Run(0.5f);
+        Host.Press(GamePadButton.B);
+        Assert.True(Host.QuitRequested);
     }
 
     [Fact]

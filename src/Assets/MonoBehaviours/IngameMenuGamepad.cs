@@ -26,10 +26,10 @@ public class IngameMenuGamepad : MonoBehaviour
 		"Abbandona partita. SEI SICURO?",
 		"Salir del juego. ¿SEGURO?",
 		"Spel stoppen. WEET JE HET ZEKER?",
-		"Sair do jogo. WEET JE HET ZEKER?"
+		"Sair do jogo. VOCÊ TEM CERTEZA?"
 	};
 	private string[] yesStrings = new string[] { "Yes", "Oui", "Ja", "sì", "Sí", "ja", "sim" };
-	private string[] noStrings = new string[] { "No", "Non", "Nein", "No", "Sin", "Nee", "Não" };
+	private string[] noStrings = new string[] { "No", "Non", "Nein", "No", "No", "Nee", "Não" };
 	public float gameVolume = 0.3f;
 	public float musicVolume = 0.3f;
 	private string[,] MenuStrings = new string[,]
@@ -200,7 +200,7 @@ public class IngameMenuGamepad : MonoBehaviour
 				gameVolumeLabel = "Volume du jeu";
 				musicVolumeLabel = "Volume de la musique";
 				languageLabel = "langue";
-				languageName = "Francåis";
+				languageName = "Français";
 				confirmText = "Es-tu sûr?";
 				resetText = "Réinitialiser partie";
 				backText = "Retour";

@@ -50,13 +50,13 @@ public class IngameMenu : MonoBehaviour {
 		"Abbandona partita. SEI SICURO?",
 		"Salir del juego. ¿SEGURO?",
 		"Spel stoppen. WEET JE HET ZEKER?",
-		"Sair do jogo. WEET JE HET ZEKER?"
+		"Sair do jogo. VOCÊ TEM CERTEZA?"
 	};
 	private string[] yesStrings = new string[7] { 
 		"Yes", "Oui", "Ja", "sì", "Sí", "ja", "sim" 
 	};
 	private string[] noStrings = new string[7] { 
-		"No", "Non", "Nein", "No", "Sin", "Nee", "Não" 
+		"No", "Non", "Nein", "No", "No", "Nee", "Não" 
 	};
 	
 	public AudioClip mouseOverSound;
@@ -372,7 +372,7 @@ public class IngameMenu : MonoBehaviour {
 		}
 		case GUIManager.Languages.FRENCH:
 		{
-			if(GUI.Button(new Rect(Screen.width /2 - 200, Screen.height/2 - 110, 400, 25), "Francåis"))
+			if(GUI.Button(new Rect(Screen.width /2 - 200, Screen.height/2 - 110, 400, 25), "Français"))
 			{
 				GUI.contentColor = Color.red;
 				currentlySelectedMenuItem = 2;
@@ -936,7 +936,7 @@ public class IngameMenu : MonoBehaviour {
 			hasMoved = false;
 		}
 		
-		if(WiiUInput.BPressed && pauseEnabled)
+		if((WiiUInput.BPressed || Input.GetButtonDown("Jump")) && pauseEnabled)
 		{
 			switch(currentlySelectedMenuItem)
 			{
@@ -1095,7 +1095,7 @@ public class IngameMenu : MonoBehaviour {
 			hasMoved = false;
 		}
 		
-		if(WiiUInput.BPressed && pauseEnabled)
+		if((WiiUInput.BPressed || Input.GetButtonDown("Jump")) && pauseEnabled)
 		{			
 			switch(currentlySelectedMenuItem)
 			{

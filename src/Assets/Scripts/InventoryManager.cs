@@ -128,6 +128,7 @@ public class InventoryManager : MonoBehaviour
         PlayerPrefs.SetInt("brokenRobots", brokenRobots);
         PlayerPrefs.SetInt("collectedKeys", collectedKeys);
         PlayerPrefs.SetInt("collectedPowercells", collectedPowercells);
+        PlayerPrefs.SetInt("currentAbility", currentAbility);
 
         if (brokenRobots == 21)
         {
@@ -168,6 +169,7 @@ public class InventoryManager : MonoBehaviour
         brokenRobots = PlayerPrefs.GetInt("brokenRobots");
         collectedKeys = PlayerPrefs.GetInt("collectedKeys", 0);
         collectedPowercells = PlayerPrefs.GetInt("collectedPowercells", 0);
+        currentAbility = PlayerPrefs.GetInt("currentAbility", 0);
         
 
         int smashProgress = PlayerPrefs.GetInt("smashUnlocked", 0);
@@ -198,6 +200,7 @@ public class InventoryManager : MonoBehaviour
         brokenRobots = 0;
         collectedKeys = 0;
         collectedPowercells = 0;
+        currentAbility = 0;
         smashUnlocked = false;
         fixingUnlocked = false;
     }

@@ -122,6 +122,7 @@ public class MapNodeNew : MonoBehaviour
 		}
 
 		theCamera = Camera.main;
+		unlockCount = 0;
 		StartCoroutine("setupSelection");
 
 		powercellNode1Count = PlayerPrefs.GetInt("powercellNode1Count", 0);
