@@ -75,7 +75,7 @@ public class GreyOnCameraClose : MonoBehaviour
 		}
 
 		theRenderer = GetComponent<SpriteRenderer>();
-		if (!theRenderer.enabled || !theRenderer)
+		if (!theRenderer || !theRenderer.enabled)
 		{
 		colourDarken = false;	
 		shouldGoTransparent = false;
@@ -128,7 +128,7 @@ public class GreyOnCameraClose : MonoBehaviour
 		if (colourDarken)
 		{
 			theRenderer.color = colorStart;
-		}else
+		}else if (theRenderer)
 		{
 			colorStart = theRenderer.color;
 		}
@@ -193,7 +193,7 @@ public class GreyOnCameraClose : MonoBehaviour
 
 	void OnDisable()
 	{
-		if (disableBlock)
+		if (disableBlock || !theRenderer)
 		{
 			return;
 		}

@@ -233,7 +233,7 @@ public class FlyingCharacter : MonoBehaviour {
 
 		if (isFish) {
 
-						int x = Random.Range (0, 6);
+						int x = Random.Range (0, 7);
 
 
 						switch (x) {

@@ -499,10 +499,11 @@ public class LevelObjectTests2
     public void L23_BlockTintByPlane()
     {
         GreyOnCameraClose[] blocks = null;
-        Level(3, () => blocks = new[] { Block("Block", new Vector3(3f, 6f, 0f)), Block("NearBlock", new Vector3(3f, 6f, -20f)), Block("FarBlock", new Vector3(3f, 6f, 20f)) });
+        Level(3, () => blocks = new[] { Block("Block", new Vector3(3f, 6f, 0f)), Block("NearBlock", new Vector3(3f, 6f, -20f)), Block("FarBlock", new Vector3(3f, 6f, 20f)),
+            Scenes.Make("BareBlock", new Vector3(6f, 6f, 0f)).AddComponent<GreyOnCameraClose>() });
         foreach (GreyOnCameraClose b in blocks)
             Assert.True(b.tag == "block" && b.gameObject.layer == 13 && !b.enabled);
-        Assert.Equal(new[] { 0, 1, -1 }, System.Array.ConvertAll(blocks, b => b.blockLayer));
+        Assert.Equal(new[] { 0, 1, -1, 0 }, System.Array.ConvertAll(blocks, b => b.blockLayer));
         Assert.Equal(new Color(0.89f, 0.89f, 0.89f, 1f), blocks[0].theRenderer.color);
         Assert.Equal(new Color(0.4f, 0.3f, 0.3f, 1f), blocks[1].theRenderer.color);
         Assert.Equal(new Color(0.4f, 0.3f, 0.3f, 1f), blocks[2].theRenderer.color);

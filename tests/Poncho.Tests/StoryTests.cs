@@ -474,6 +474,16 @@ public class StoryTests
         Next(3);
         Host.Run(0.5f);
         Assert.Equal(3, Large());
+        // A grabber comes down, idles, flees Poncho, goes back up and comes down again, idling no longer.
+        Grabberbot grabber = Critter<Grabberbot>(8f, 12f, 0f, typeof(Rigidbody));
+        grabber.followTarget = Make("GrabberTarget");
+        grabber.idleChance = 300f;
+        Assert.True(Until(() => Vector3.Distance(grabber.transform.position, grabber.followTarget.transform.position) < 2.5f, 20f));
+        Host.Frame();
+        PlatformerPlayerPlus.thePlayer.transform.position = grabber.transform.position;
+        Assert.True(Until(() => grabber.followTarget.transform.position.y > 12f, 0.1f));
+        Assert.True(Until(() => grabber.followTarget.transform.position.y < 12f, 30f));
+        Assert.False((bool)typeof(Grabberbot).GetField("isIdle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(grabber));
         Assert.Empty(Host.Errors);
     }
 
@@ -500,10 +510,11 @@ public class StoryTests
         FlyingCharacter fish = Critter<FlyingCharacter>(-5f, 4f, 0f, flyer);
         fish.followTarget = Make("FishTarget");
         fish.isFish = true;
+        fish.GetComponent<SpriteRenderer>().color = Color.black;
         Host.Run(2f);
         Assert.Equal(new Vector3(-0.6f, 20f, 50f), blimp.transform.position);
         Assert.Equal(-1f, blimp.transform.localScale.x);
-        Assert.NotEqual(Color.white, fish.GetComponent<SpriteRenderer>().color);
+        Assert.NotEqual(Color.black, fish.GetComponent<SpriteRenderer>().color);
         Host.Run(3f);
         Assert.True(Math.Abs(bird.transform.position.z) > 30f);
         Host.Run(5f);
@@ -723,7 +734,7 @@ public class StoryTests
         Object.FindObjectOfType<Camera>().fieldOfView = 5f;
         Host.Run(0.6f);
         Assert.False(sky.enabled);
-        Assert.Contains(disco.color, new[] { Color.blue, Color.yellow, Color.green });
+        Assert.Contains(disco.color, new[] { Color.blue, Color.yellow, Color.green, Color.white });
         Color before = glow.color;
         Assert.Equal(0.1f, before.a);
         Host.Run(0.5f);

@@ -26,7 +26,7 @@ public class MusicLight : MonoBehaviour
 			
 			while (currentLightColour == lastColor) 
 			{
-				currentLightColour = Random.Range(1, 5);
+				currentLightColour = Random.Range(1, 6);
 			}
 			
 			switch (currentLightColour)

@@ -44,7 +44,7 @@ public class TextureLight : MonoBehaviour
 		
 			while (currentLightColour == lastColor) 
 			{
-				currentLightColour = Random.Range(1, 5);
+				currentLightColour = Random.Range(1, 6);
 			}
 			
 			switch (currentLightColour)

@@ -30,6 +30,7 @@ public class BirdCritter : MonoBehaviour
       this.isIdle = false;
       this.idleTimer = 0.0f;
       this.swoopingSpeed = -10f;
+      this.flyingStarted = false;
       this.idleTime = (float) Random.Range(2, 5);
     }
     else

@@ -46,9 +46,9 @@ public class Grabberbot : MonoBehaviour
           Vector3 vector3 = new Vector3(this.transform.position.x + (float) Random.Range(-3, 3), PlatformerPlayerPlus.thePlayer.transform.position.y + 1.2f, this.previousPosition.z);
           this.nextGroundedPosition = vector3;
           this.followTarget.transform.position = vector3;
-          iTween.MoveUpdate(this.gameObject, this.followTarget.transform.position, this.speed);
           this.swoopingDown = false;
         }
+        iTween.MoveUpdate(this.gameObject, this.followTarget.transform.position, this.speed);
         if ((double) Vector3.Distance(this.transform.position, this.nextGroundedPosition) >= 2.5)
           break;
         this.currentState = Grabberbot.grabberStates.STATE_GROUNDED;
@@ -59,10 +59,11 @@ public class Grabberbot : MonoBehaviour
         {
           Vector3 vector3 = new Vector3(this.transform.position.x + (float) Random.Range(-10, 10), this.transform.position.y + 10f, this.previousPosition.z);
           this.followTarget.transform.position = vector3;
-          iTween.MoveUpdate(this.gameObject, this.followTarget.transform.position, this.speed);
+          this.theRigidbody.velocity = Vector3.zero;
           this.swoopingUp = false;
         }
-        if ((double) Vector3.Distance(this.transform.position, this.nextGroundedPosition) >= 1.0)
+        iTween.MoveUpdate(this.gameObject, this.followTarget.transform.position, this.speed);
+        if ((double) Vector3.Distance(this.transform.position, this.followTarget.transform.position) >= 1.0)
           break;
         this.currentState = Grabberbot.grabberStates.STATE_AIRBOURNE;
         this.StartCoroutine("airCounter");
@@ -71,6 +72,7 @@ public class Grabberbot : MonoBehaviour
         if ((double) Vector3.Distance(PlatformerPlayerPlus.thePlayer.transform.position, this.transform.position) < 2.0)
         {
           this.StopAllCoroutines();
+          this.isIdle = false;
           this.currentState = Grabberbot.grabberStates.STATE_SWOOPING_UP;
           this.swoopingUp = true;
         }

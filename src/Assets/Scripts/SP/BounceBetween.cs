@@ -48,7 +48,7 @@ public class BounceBetween : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.6f);
 		
-		if(positions.Length > 0) {
+		if(positions.Length > 1) {
 			transform.position = positions[0];
 			nextNodePosition = 1;
 			iTween.MoveTo(gameObject, positions[1], bounceTime);
