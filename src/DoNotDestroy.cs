@@ -8,7 +8,7 @@ public class DoNotDestroy : MonoBehaviour
 	{
 		if (GetComponent< AudioSource >() && GamepadCam.usingGamePad)
 		{
-			UnityEngine.WiiU.AudioSourceOutput.AssignExclusively(GetComponent< AudioSource >(), UnityEngine.WiiU.AudioOutput.Drc);
+			UnityEngine.WiiU.AudioSourceOutput.AssignExclusively(GetComponent< AudioSource >(), UnityEngine.WiiU.AudioOutput.GamePad);
 		}
 		DontDestroyOnLoad(gameObject);
 

@@ -61,7 +61,7 @@ public class MusicManager : MonoBehaviour
     {
       for (int index = 0; index < components.Length; ++index)
       {
-        AudioSourceOutput.Assign(components[index], AudioOutput.DRCGamePad);
+        AudioSourceOutput.Assign(components[index], AudioOutput.GamePad);
         AudioSourceOutput.Unassign(components[index], AudioOutput.TV);
       }
     }
@@ -70,7 +70,7 @@ public class MusicManager : MonoBehaviour
       for (int index = 0; index < components.Length; ++index)
       {
         AudioSourceOutput.Assign(components[index], AudioOutput.TV);
-        AudioSourceOutput.Unassign(components[index], AudioOutput.DRCGamePad);
+        AudioSourceOutput.Unassign(components[index], AudioOutput.GamePad);
       }
     }
     if (!(bool) PlatformerPlayerPlus.thePlayer)

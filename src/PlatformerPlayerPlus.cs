@@ -435,13 +435,13 @@ public class PlatformerPlayerPlus : MonoBehaviour
 	{
 		if (GamepadCam.usingGamePad)
 		{
-			AudioSourceOutput.Assign(theAudio, AudioOutput.GAME_DRC);
-			AudioSourceOutput.Unassign(theAudio, AudioOutput.GAME_TV);
+			AudioSourceOutput.Assign(theAudio, AudioOutput.GamePad);
+			AudioSourceOutput.Unassign(theAudio, AudioOutput.TV);
 		}
 		else
 		{
-			AudioSourceOutput.Assign(theAudio, AudioOutput.GAME_TV);
-			AudioSourceOutput.Unassign(theAudio, AudioOutput.GAME_DRC);
+			AudioSourceOutput.Assign(theAudio, AudioOutput.TV);
+			AudioSourceOutput.Unassign(theAudio, AudioOutput.GamePad);
 		}
 	}
 

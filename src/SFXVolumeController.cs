@@ -42,7 +42,7 @@ public class SFXVolumeController : MonoBehaviour {
 		else 
 		{
 			// Assign the audio to the tv
-			UnityEngine.WiiU.AudioSourceOutput.Assign(theAudio, UnityEngine.WiiU.AudioOutput.Tv);
+			UnityEngine.WiiU.AudioSourceOutput.Assign(theAudio, UnityEngine.WiiU.AudioOutput.TV);
 		}
 
 			StartCoroutine ("audioTargetWait");
@@ -60,7 +60,7 @@ public class SFXVolumeController : MonoBehaviour {
 		else 
 		{
 			// Assign the audio to the tv
-			UnityEngine.WiiU.AudioSourceOutput.Assign(theAudio, UnityEngine.WiiU.AudioOutput.Tv);
+			UnityEngine.WiiU.AudioSourceOutput.Assign(theAudio, UnityEngine.WiiU.AudioOutput.TV);
 		}
 		
 		StartCoroutine ("audioTargetWait");

@@ -6,7 +6,7 @@ public class SoundSwitch : MonoBehaviour {
 	
 		if(GamepadCam.usingGamePad)
 		{
-			UnityEngine.WiiU.AudioSourceOutput.AssignExclusively(GetComponent<AudioSource> (), UnityEngine.WiiU.AudioOutput.DRC);
+			UnityEngine.WiiU.AudioSourceOutput.AssignExclusively(GetComponent<AudioSource> (), UnityEngine.WiiU.AudioOutput.GamePad);
 		}else{
 			UnityEngine.WiiU.AudioSourceOutput.AssignExclusively(GetComponent<AudioSource> (), UnityEngine.WiiU.AudioOutput.TV);
 		}
