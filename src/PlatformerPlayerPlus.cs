@@ -2351,12 +2351,12 @@ public System.Collections.IEnumerator startDeathCounter()
 
 	private float FrustumHeightAtDistance(float distance)
 	{
-		return (float)(2.0f * distance * Mathf.Tan(playerCamera.fieldOfView * 0.5f * Mathf.Deg2Rad));
+		return 2.0f * distance * Mathf.Tan(playerCamera.fieldOfView * 0.5f * Mathf.Deg2Rad);
 	}
 		
 	private float FOVForHeightAndDistance(float height, float distance)
 	{
-        return 2f * Mathf.Atan((float)(height * 0.5f / distance)) * Mathf.Rad2Deg;
+        return 2f * Mathf.Atan(height * 0.5f / distance) * Mathf.Rad2Deg;
     }
 
 	#endregion
