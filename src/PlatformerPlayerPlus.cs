@@ -654,9 +654,9 @@ public class PlatformerPlayerPlus : MonoBehaviour
 			
 			if (WiiUInput.leftTriggerPressed && canPlayErrorSound == true)
 			{
-				if (RightTriggerPressed == false)
+				if (LeftTriggerPressed == false)
 				{
-					RightTriggerPressed = true;
+					LeftTriggerPressed = true;
 					
 					if (canPlaneShift(false))
 					{
@@ -667,14 +667,14 @@ public class PlatformerPlayerPlus : MonoBehaviour
 			}
 			else
 			{
-				RightTriggerPressed = false;
+				LeftTriggerPressed = false;
 			}
 			
 			if (WiiUInput.rightTriggerPressed && canPlayErrorSound == true)
 			{
-				if (LeftTriggerPressed == false)
+				if (RightTriggerPressed == false)
 				{
-					LeftTriggerPressed = true;
+					RightTriggerPressed = true;
 					
 					if (canPlaneShift(true))
 					{
@@ -685,7 +685,7 @@ public class PlatformerPlayerPlus : MonoBehaviour
 			}
 			else
 			{
-				LeftTriggerPressed = false;
+				RightTriggerPressed = false;
 			}
 
 			if (grounded)
