@@ -113,20 +113,20 @@ public class Key : MonoBehaviour
                     case 19:
                     case 20:
                     case 50:
-                        int var = PlayerPrefs.GetInt("keyNode1Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode1Count", var);
+                        int keyCount = PlayerPrefs.GetInt("keyNode1Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode1Count", keyCount);
                         break;
                     case 12:
                     case 16:
                     case 17:
                     case 26:
                     case 53:
-                        var = PlayerPrefs.GetInt("keyNode2Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode2Count", var);
+                        keyCount = PlayerPrefs.GetInt("keyNode2Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode2Count", keyCount);
                         break;
                     case 18:
-                        var = PlayerPrefs.GetInt("keyNode3Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode3Count", var);
+                        keyCount = PlayerPrefs.GetInt("keyNode3Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode3Count", keyCount);
                         break;
 
                     case 13:
@@ -134,13 +134,13 @@ public class Key : MonoBehaviour
                     case 21:
                     case 27:
                     case 28:
-                        var = PlayerPrefs.GetInt("keyNode4Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode4Count", var);
+                        keyCount = PlayerPrefs.GetInt("keyNode4Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode4Count", keyCount);
                         break;
 
                     case 22:
-                        var = PlayerPrefs.GetInt("keyNode5Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode5Count", var);
+                        keyCount = PlayerPrefs.GetInt("keyNode5Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode5Count", keyCount);
                         break;
 
                     case 32:
@@ -149,13 +149,13 @@ public class Key : MonoBehaviour
                     case 37:
                     case 38:
                     case 39:
-                        var = PlayerPrefs.GetInt("keyNode7Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode7Count", var);
+                        keyCount = PlayerPrefs.GetInt("keyNode7Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode7Count", keyCount);
                         break;
 
                     case 30:
-                        var = PlayerPrefs.GetInt("keyNode8Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode8Count", var);
+                        keyCount = PlayerPrefs.GetInt("keyNode8Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode8Count", keyCount);
                         break;
 
                     case 29:
@@ -164,8 +164,8 @@ public class Key : MonoBehaviour
                     case 42:
                     case 43:
                     case 44:
-                        var = PlayerPrefs.GetInt("keyNode9Count", 0)+1;
-                        PlayerPrefs.SetInt("keyNode9Count", var);
+                        keyCount = PlayerPrefs.GetInt("keyNode9Count", 0)+1;
+                        PlayerPrefs.SetInt("keyNode9Count", keyCount);
                         break;
                     
                 }
