@@ -44,8 +44,8 @@ public class Merchant : MonoBehaviour
         if (!soundPlayed && GameManager.theGameManager.previousScene == 5 && Time.timeSinceLevelLoad > 1.5f)
         {
             soundPlayed = true;
-            int num = Random.Range(0, 10);
-            if (num < 5)
+            int clipRoll = Random.Range(0, 10);
+            if (clipRoll < 5)
             {
                 GetComponent<AudioSource>().PlayOneShot(talkClipBye, MusicManager.theMusicManager.maxSFXVolume);
             }
@@ -98,8 +98,8 @@ public class Merchant : MonoBehaviour
 
             StartCoroutine("activateCounter");
 
-            int num = Random.Range(0, 10);
-            if (num < 5)
+            int clipRoll = Random.Range(0, 10);
+            if (clipRoll < 5)
             {
                 GetComponent<AudioSource>().PlayOneShot(talkClip, MusicManager.theMusicManager.maxSFXVolume);
             }
