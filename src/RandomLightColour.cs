@@ -10,8 +10,8 @@ public class RandomLightColour : MonoBehaviour
 		Color newColor = new Color(Random.value, Random.value, Random.value, 1);
         if (boldColour)
         {
-            int num = Random.Range(1, 7);
-            switch (num)
+            int colourPick = Random.Range(1, 7);
+            switch (colourPick)
             {
                 //Random bold colour
                 case 1:
