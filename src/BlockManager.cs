@@ -77,8 +77,8 @@ public class BlockManager : MonoBehaviour
         for (int i = transparencyCount - 1; i >= 0; i--)
         {
             GreyOnCameraClose blk = transparency[i];
-            bool flag = blk.NewFadeToTransparency();
-            if (flag)
+            bool fadeFinished = blk.NewFadeToTransparency();
+            if (fadeFinished)
             {
                 blk.isInTransparencyList = false;
                 transparency[i] = transparency[transparencyCount - 1];
