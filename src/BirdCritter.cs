@@ -16,7 +16,7 @@ public class BirdCritter : MonoBehaviour
 
   private void Start()
   {
-    this.idleTime = (float) Random.Range(2, 5);
+    this.idleTime = Random.Range(2, 5);
     this.theRigidbody = this.GetComponent<Rigidbody>();
   }
 
@@ -25,13 +25,13 @@ public class BirdCritter : MonoBehaviour
     if (this.isIdle)
     {
       this.idleTimer += Time.deltaTime;
-      if ((double) this.idleTimer <= (double) this.idleTime)
+      if (this.idleTimer <= this.idleTime)
         return;
       this.isIdle = false;
       this.idleTimer = 0.0f;
       this.swoopingSpeed = -10f;
       this.flyingStarted = false;
-      this.idleTime = (float) Random.Range(2, 5);
+      this.idleTime = Random.Range(2, 5);
     }
     else
     {
@@ -39,30 +39,29 @@ public class BirdCritter : MonoBehaviour
       if (!this.flyingStarted)
       {
         this.flyingStarted = true;
-        int num = Random.Range(0, 5);
-        this.flyingXSpeed = num <= 2 ? (float) Random.Range(-4, -7) : (float) Random.Range(4, 7);
-        num = Random.Range(0, 5);
-        this.flyingZSpeed = num <= 2 ? (float) Random.Range(40, 50) : (float) Random.Range(-40, -50);
-        if ((double) this.theRigidbody.position.x > 80.0)
-          this.flyingXSpeed = (float) Random.Range(-5, -10);
-        if ((double) this.theRigidbody.position.x < -80.0)
-          this.flyingXSpeed = (float) Random.Range(5, 10);
-        if ((double) this.theRigidbody.position.z > 150.0)
-          this.flyingZSpeed = (float) Random.Range(-30, -40);
-        if ((double) this.theRigidbody.position.z < -150.0)
-          this.flyingZSpeed = (float) Random.Range(30, 40);
+        int directionRoll = Random.Range(0, 5);
+        this.flyingXSpeed = directionRoll <= 2 ? Random.Range(-4, -7) : Random.Range(4, 7);
+        directionRoll = Random.Range(0, 5);
+        this.flyingZSpeed = directionRoll <= 2 ? Random.Range(40, 50) : Random.Range(-40, -50);
+        if (this.theRigidbody.position.x > 80f)
+          this.flyingXSpeed = Random.Range(-5, -10);
+        if (this.theRigidbody.position.x < -80f)
+          this.flyingXSpeed = Random.Range(5, 10);
+        if (this.theRigidbody.position.z > 150f)
+          this.flyingZSpeed = Random.Range(-30, -40);
+        if (this.theRigidbody.position.z < -150f)
+          this.flyingZSpeed = Random.Range(30, 40);
       }
-      Vector3 vector3 = new Vector3(this.theRigidbody.position.x + this.flyingXSpeed * Time.deltaTime, this.theRigidbody.position.y + this.swoopingSpeed * Time.deltaTime, this.theRigidbody.position.z + this.flyingZSpeed * Time.deltaTime);
-      this.theRigidbody.MovePosition(vector3);
-      if ((double) this.theRigidbody.position.x > 85.0 && (double) this.flyingXSpeed > 0.0)
+      this.theRigidbody.MovePosition(new Vector3(this.theRigidbody.position.x + this.flyingXSpeed * Time.deltaTime, this.theRigidbody.position.y + this.swoopingSpeed * Time.deltaTime, this.theRigidbody.position.z + this.flyingZSpeed * Time.deltaTime));
+      if (this.theRigidbody.position.x > 85f && this.flyingXSpeed > 0.0f)
         this.flyingXSpeed = -this.flyingXSpeed;
-      if ((double) this.theRigidbody.position.x < -85.0 && (double) this.flyingXSpeed < 0.0)
+      if (this.theRigidbody.position.x < -85f && this.flyingXSpeed < 0.0f)
         this.flyingXSpeed = -this.flyingXSpeed;
-      if ((double) this.theRigidbody.position.z < -160.0 && (double) this.flyingZSpeed < 0.0)
+      if (this.theRigidbody.position.z < -160f && this.flyingZSpeed < 0.0f)
         this.flyingZSpeed = -this.flyingZSpeed;
-      if ((double) this.theRigidbody.position.z > 160.0 && (double) this.flyingZSpeed > 0.0)
+      if (this.theRigidbody.position.z > 160f && this.flyingZSpeed > 0.0f)
         this.flyingZSpeed = -this.flyingZSpeed;
-      if ((double) this.theRigidbody.position.y <= 24.0 || (double) this.swoopingSpeed <= 0.0)
+      if (this.theRigidbody.position.y <= 24f || this.swoopingSpeed <= 0.0f)
         return;
       this.isIdle = true;
     }
@@ -70,16 +69,16 @@ public class BirdCritter : MonoBehaviour
 
   private IEnumerator fly()
   {
-    this.newPosition = new Vector3(this.theRigidbody.position.x + (float) Random.Range(-14, 14), this.theRigidbody.position.y, this.theRigidbody.position.z + (float) Random.Range(-50, 50));
+    this.newPosition = new Vector3(this.theRigidbody.position.x + Random.Range(-14, 14), this.theRigidbody.position.y, this.theRigidbody.position.z + Random.Range(-50, 50));
     float x = this.theRigidbody.position.x;
     float z = this.theRigidbody.position.z;
     float i = 0.0f;
-    while ((double) i < 1.0)
+    while (i < 1f)
     {
       float newX = Mathf.Lerp(x, this.newPosition.x, i);
       float newZ = Mathf.Lerp(z, this.newPosition.z, i);
       this.theRigidbody.position = new Vector3(newX, this.theRigidbody.position.y, newZ);
-      yield return (object) null;
+      yield return null;
       i += Time.deltaTime;
     }
     this.isIdle = true;
