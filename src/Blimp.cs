@@ -15,7 +15,7 @@ public class Blimp : MonoBehaviour
   {
     if (!this.turnTimerStarted)
     {
-      this.StartCoroutine("turnTimer", (object) Random.Range(20, 28));
+      this.StartCoroutine("turnTimer", Random.Range(20, 28));
       this.turnTimerStarted = true;
       this.flip();
     }
@@ -29,7 +29,7 @@ public class Blimp : MonoBehaviour
 
   private IEnumerator turnTimer(float time)
   {
-    yield return (object) new WaitForSeconds(time);
+    yield return new WaitForSeconds(time);
     this.turnTimerStarted = false;
   }
 

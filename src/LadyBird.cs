@@ -15,7 +15,7 @@ public class LadyBird : FlyingCharacter
 
   protected override IEnumerator updatePosition(float delay)
   {
-    yield return (object) new WaitForSeconds(delay);
+    yield return new WaitForSeconds(delay);
     this.previousPosition = this.followTarget.transform.position;
     this.shouldUpdatePosition = true;
   }
