@@ -26,7 +26,7 @@ public class Grabberbot : MonoBehaviour
   {
     this.previousPosition = this.transform.position;
     this.idleChance *= Random.Range(0.9f, 1.1f);
-    this.airTimer += (float) Random.Range(-2, 2);
+    this.airTimer += Random.Range(-2, 2);
     this.StartCoroutine("airCounter");
     this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z + 0.5f);
     this.theRigidbody = this.GetComponent<Rigidbody>();
@@ -34,7 +34,7 @@ public class Grabberbot : MonoBehaviour
 
   private void Update()
   {
-    if ((double) Time.timeSinceLevelLoad < 1.0)
+    if (Time.timeSinceLevelLoad < 1f)
       return;
     switch (this.currentState)
     {
@@ -43,13 +43,13 @@ public class Grabberbot : MonoBehaviour
       case Grabberbot.grabberStates.STATE_SWOOPING_DOWN:
         if (this.swoopingDown)
         {
-          Vector3 vector3 = new Vector3(this.transform.position.x + (float) Random.Range(-3, 3), PlatformerPlayerPlus.thePlayer.transform.position.y + 1.2f, this.previousPosition.z);
-          this.nextGroundedPosition = vector3;
-          this.followTarget.transform.position = vector3;
+          Vector3 landingPosition = new Vector3(this.transform.position.x + Random.Range(-3, 3), PlatformerPlayerPlus.thePlayer.transform.position.y + 1.2f, this.previousPosition.z);
+          this.nextGroundedPosition = landingPosition;
+          this.followTarget.transform.position = landingPosition;
           this.swoopingDown = false;
         }
         iTween.MoveUpdate(this.gameObject, this.followTarget.transform.position, this.speed);
-        if ((double) Vector3.Distance(this.transform.position, this.nextGroundedPosition) >= 2.5)
+        if (Vector3.Distance(this.transform.position, this.nextGroundedPosition) >= 2.5f)
           break;
         this.currentState = Grabberbot.grabberStates.STATE_GROUNDED;
         this.StartCoroutine("airCounter");
@@ -57,39 +57,38 @@ public class Grabberbot : MonoBehaviour
       case Grabberbot.grabberStates.STATE_SWOOPING_UP:
         if (this.swoopingUp)
         {
-          Vector3 vector3 = new Vector3(this.transform.position.x + (float) Random.Range(-10, 10), this.transform.position.y + 10f, this.previousPosition.z);
-          this.followTarget.transform.position = vector3;
+          this.followTarget.transform.position = new Vector3(this.transform.position.x + Random.Range(-10, 10), this.transform.position.y + 10f, this.previousPosition.z);
           this.theRigidbody.velocity = Vector3.zero;
           this.swoopingUp = false;
         }
         iTween.MoveUpdate(this.gameObject, this.followTarget.transform.position, this.speed);
-        if ((double) Vector3.Distance(this.transform.position, this.followTarget.transform.position) >= 1.0)
+        if (Vector3.Distance(this.transform.position, this.followTarget.transform.position) >= 1f)
           break;
         this.currentState = Grabberbot.grabberStates.STATE_AIRBOURNE;
         this.StartCoroutine("airCounter");
         break;
       case Grabberbot.grabberStates.STATE_GROUNDED:
-        if ((double) Vector3.Distance(PlatformerPlayerPlus.thePlayer.transform.position, this.transform.position) < 2.0)
+        if (Vector3.Distance(PlatformerPlayerPlus.thePlayer.transform.position, this.transform.position) < 2f)
         {
           this.StopAllCoroutines();
           this.isIdle = false;
           this.currentState = Grabberbot.grabberStates.STATE_SWOOPING_UP;
           this.swoopingUp = true;
         }
-        float num = this.theRigidbody.velocity.y;
+        float verticalSpeed = this.theRigidbody.velocity.y;
         if (this.interpolateUp)
         {
-          num += Time.deltaTime * 0.3f;
-          if ((double) num > 0.25)
+          verticalSpeed += Time.deltaTime * 0.3f;
+          if (verticalSpeed > 0.25f)
             this.interpolateUp = false;
         }
         else
         {
-          num -= Time.deltaTime * 0.3f;
-          if ((double) num < -0.25)
+          verticalSpeed -= Time.deltaTime * 0.3f;
+          if (verticalSpeed < -0.25f)
             this.interpolateUp = true;
         }
-        if ((double) Random.Range(0, 300) < (double) this.idleChance && !this.isIdle)
+        if (Random.Range(0, 300) < this.idleChance && !this.isIdle)
         {
           this.isIdle = true;
           this.StartCoroutine("idleTimer");
@@ -97,36 +96,36 @@ public class Grabberbot : MonoBehaviour
         }
         if (this.isIdle)
         {
-          this.theRigidbody.velocity = new Vector3(0.0f, num, 0.0f);
+          this.theRigidbody.velocity = new Vector3(0.0f, verticalSpeed, 0.0f);
           break;
         }
-        if ((double) Random.Range(0, 300) < (double) this.idleChance && !this.isIdle)
+        if (Random.Range(0, 300) < this.idleChance && !this.isIdle)
         {
           this.isIdle = true;
           this.StartCoroutine("idleTimer");
           break;
         }
-        if ((double) Random.Range(0, 300) < (double) this.changeDirectionFrequency)
+        if (Random.Range(0, 300) < this.changeDirectionFrequency)
           this.flip();
         if (this.currentDirectionIsRight)
         {
-          this.theRigidbody.velocity = new Vector3(this.wanderingSpeed, num, 0.0f);
+          this.theRigidbody.velocity = new Vector3(this.wanderingSpeed, verticalSpeed, 0.0f);
           break;
         }
-        this.theRigidbody.velocity = new Vector3(-this.wanderingSpeed, num, 0.0f);
+        this.theRigidbody.velocity = new Vector3(-this.wanderingSpeed, verticalSpeed, 0.0f);
         break;
     }
   }
 
   private IEnumerator idleTimer()
   {
-    yield return (object) new WaitForSeconds(this.idleTime);
+    yield return new WaitForSeconds(this.idleTime);
     this.isIdle = false;
   }
 
   private IEnumerator airCounter()
   {
-    yield return (object) new WaitForSeconds(this.airTimer);
+    yield return new WaitForSeconds(this.airTimer);
     if (this.currentState == Grabberbot.grabberStates.STATE_GROUNDED)
     {
       this.currentState = Grabberbot.grabberStates.STATE_SWOOPING_UP;
