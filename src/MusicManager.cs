@@ -41,12 +41,12 @@ public class MusicManager : MonoBehaviour
   private void Start()
   {
     MusicManager.theMusicManager = this;
-    Object.DontDestroyOnLoad((Object) this);
+    Object.DontDestroyOnLoad(this);
     this.theGameManager = GameManager.theGameManager;
     if (this.theGameManager.currentScene == 1)
       this.playNewMusic(false);
     else
-      this.StartCoroutine("ShouldPlayNewTrack", (object) Random.Range(5, 15));
+      this.StartCoroutine("ShouldPlayNewTrack", Random.Range(5, 15));
     this.isFadingIn = true;
     this.collectionAudio.spatialBlend = 0.0f;
     this.sfxAudio.spatialBlend = 0.0f;
@@ -56,24 +56,24 @@ public class MusicManager : MonoBehaviour
 
   public void switchAudio()
   {
-    AudioSource[] components = this.GetComponents<AudioSource>();
-    if ((bool) GamepadCam.usingGamePad)
+    AudioSource[] audioSources = this.GetComponents<AudioSource>();
+    if (GamepadCam.usingGamePad)
     {
-      for (int index = 0; index < components.Length; ++index)
+      for (int index = 0; index < audioSources.Length; ++index)
       {
-        AudioSourceOutput.Assign(components[index], AudioOutput.GamePad);
-        AudioSourceOutput.Unassign(components[index], AudioOutput.TV);
+        AudioSourceOutput.Assign(audioSources[index], AudioOutput.GamePad);
+        AudioSourceOutput.Unassign(audioSources[index], AudioOutput.TV);
       }
     }
     else
     {
-      for (int index = 0; index < components.Length; ++index)
+      for (int index = 0; index < audioSources.Length; ++index)
       {
-        AudioSourceOutput.Assign(components[index], AudioOutput.TV);
-        AudioSourceOutput.Unassign(components[index], AudioOutput.GamePad);
+        AudioSourceOutput.Assign(audioSources[index], AudioOutput.TV);
+        AudioSourceOutput.Unassign(audioSources[index], AudioOutput.GamePad);
       }
     }
-    if (!(bool) PlatformerPlayerPlus.thePlayer)
+    if (!PlatformerPlayerPlus.thePlayer)
       return;
     PlatformerPlayerPlus.thePlayer.audioSwitch();
   }
@@ -104,18 +104,18 @@ public class MusicManager : MonoBehaviour
         this.waterMessageController = this.waterMessageEnglish;
         break;
     }
-    if ((bool) IngameMenu.pauseEnabled || (bool) IngameMenuGamepad.pauseEnabled)
+    if (IngameMenu.pauseEnabled || IngameMenuGamepad.pauseEnabled)
       return;
     if (GameManager.theGameManager.currentScene == 19 || GameManager.theGameManager.currentScene == 54 || (GameManager.theGameManager.currentScene == 55 || GameManager.theGameManager.currentScene == 51) || GameManager.theGameManager.currentScene == 56)
       this.musicAudio.volume = 0.0f;
     if (GameManager.theGameManager.currentScene == 0 || GameManager.theGameManager.currentScene == 8)
       this.musicAudio.volume = 0.0f;
-    if (this.theGameManager.previousScene == 0 && this.theGameManager.currentScene == 1 && (double) this.musicAudio.volume < (double) this.maxMusicVolume)
+    if (this.theGameManager.previousScene == 0 && this.theGameManager.currentScene == 1 && this.musicAudio.volume < this.maxMusicVolume)
     {
       this.isFadingOut = false;
       this.isFadingIn = true;
     }
-    else if (this.theGameManager.previousScene == 19 && (double) this.musicAudio.volume < (double) this.maxMusicVolume)
+    else if (this.theGameManager.previousScene == 19 && this.musicAudio.volume < this.maxMusicVolume)
     {
       this.isFadingOut = false;
       this.isFadingIn = true;
@@ -123,18 +123,18 @@ public class MusicManager : MonoBehaviour
     if (this.isFadingIn)
     {
       this.musicAudio.volume += 0.155f * Time.deltaTime;
-      if ((double) this.musicAudio.volume >= (double) this.maxMusicVolume)
+      if (this.musicAudio.volume >= this.maxMusicVolume)
         this.isFadingIn = false;
     }
     else if (this.isFadingOut)
     {
       this.musicAudio.volume -= 0.155f * Time.deltaTime;
-      if ((double) this.musicAudio.volume <= 0.0)
+      if (this.musicAudio.volume <= 0.0f)
         this.isFadingOut = false;
     }
     if (GameManager.theGameManager.currentScene == 30)
     {
-      if ((bool) PlatformerPlayerPlus.thePlayer && (double) PlatformerPlayerPlus.thePlayer.transform.position.y <= 8.0)
+      if (PlatformerPlayerPlus.thePlayer && PlatformerPlayerPlus.thePlayer.transform.position.y <= 8f)
       {
         if (!this.firstTimeInWater)
         {
@@ -143,20 +143,20 @@ public class MusicManager : MonoBehaviour
           this.musicAudio.volume = 0.0f;
           if (PlayerPrefs.GetInt("beenInWater", 0) != 1)
           {
-            if ((bool) InventoryManager.theInventoryManager.usingXboxController)
+            if (InventoryManager.theInventoryManager.usingXboxController)
               Object.Instantiate<GameObject>(this.waterMessageController);
             else
               Object.Instantiate<GameObject>(this.waterMessage);
             PlayerPrefs.SetInt("beenInWater", 1);
           }
         }
-        if ((double) this.musicAudio.volume < (double) this.maxMusicVolume)
+        if (this.musicAudio.volume < this.maxMusicVolume)
         {
           this.isFadingOut = false;
           this.isFadingIn = true;
         }
       }
-      else if ((double) this.musicAudio.volume > 0.0)
+      else if (this.musicAudio.volume > 0.0f)
       {
         this.isFadingOut = true;
         this.isFadingIn = false;
@@ -172,9 +172,9 @@ public class MusicManager : MonoBehaviour
     else
     {
       this.audioCheckCount = 0;
-      if ((double) this.musicAudio.volume > (double) this.maxMusicVolume)
+      if (this.musicAudio.volume > this.maxMusicVolume)
         this.musicAudio.volume = this.maxMusicVolume;
-      if ((double) this.sfxAudio.volume <= (double) this.maxSFXVolume)
+      if (this.sfxAudio.volume <= this.maxSFXVolume)
         return;
       this.sfxAudio.volume = this.maxSFXVolume;
     }
@@ -206,7 +206,7 @@ public class MusicManager : MonoBehaviour
       default:
         if (this.player == null)
           this.player = Object.FindObjectOfType(typeof (PlatformerPlayerPlus)) as PlatformerPlayerPlus;
-        if ((bool) PlatformerPlayerPlus.isBehindSomething)
+        if (PlatformerPlayerPlus.isBehindSomething)
         {
           this.musicAudio2.volume -= 0.5f * Time.deltaTime;
           this.musicAudio3.volume -= 0.5f * Time.deltaTime;
@@ -243,17 +243,17 @@ public class MusicManager : MonoBehaviour
   {
     if (shouldFade)
     {
-      this.StartCoroutine("ShouldPlayNewTrack", (object) Random.Range(5, 15));
+      this.StartCoroutine("ShouldPlayNewTrack", Random.Range(5, 15));
     }
     else
     {
       this.StopCoroutine("ShouldPlayNewTrack");
       this.StopCoroutine("songEnd");
-      int num = (int) (4.0 * (double) Random.value);
-      if (num < 1)
-        num = 1;
-      if (num > 3)
-        num = 3;
+      int trackChoice = (int) (4.0 * Random.value);
+      if (trackChoice < 1)
+        trackChoice = 1;
+      if (trackChoice > 3)
+        trackChoice = 3;
       string path;
       switch (GameManager.theGameManager.currentScene)
       {
@@ -320,7 +320,7 @@ public class MusicManager : MonoBehaviour
           path = "PonchoAssets/Sound/Music/OGG/FOREST 4 (B) LOOP";
           break;
         case 30:
-          if ((bool) PlatformerPlayerPlus.thePlayer && (double) PlatformerPlayerPlus.thePlayer.transform.position.y <= 8.0)
+          if (PlatformerPlayerPlus.thePlayer && PlatformerPlayerPlus.thePlayer.transform.position.y <= 8f)
           {
             path = !this.firstTimeInWater ? "PonchoAssets/Sound/Music/OGG/GREAT LAKE (A)" : "PonchoAssets/Sound/Music/OGG/GREAT LAKE (B) LOOP";
             this.switchAudio();
@@ -358,7 +358,7 @@ public class MusicManager : MonoBehaviour
       this.isFadingOut = false;
       if (GameManager.theGameManager.currentScene != 0 && GameManager.theGameManager.currentScene != 30)
         return;
-      this.StartCoroutine("ShouldPlayNewTrack", (object) Random.Range(5, 15));
+      this.StartCoroutine("ShouldPlayNewTrack", Random.Range(5, 15));
     }
   }
 
@@ -388,16 +388,16 @@ public class MusicManager : MonoBehaviour
 
   private IEnumerator ShouldPlayNewTrack(int time)
   {
-    if ((bool) this.musicAudio.clip)
-      yield return (object) new WaitForSeconds(this.musicAudio.clip.length);
+    if (this.musicAudio.clip)
+      yield return new WaitForSeconds(this.musicAudio.clip.length);
     else
-      yield return (object) new WaitForSeconds((float) time);
+      yield return new WaitForSeconds(time);
     this.playNewMusic(false);
   }
 
   private IEnumerator songEnd(int time)
   {
-    yield return (object) new WaitForSeconds((float) time);
+    yield return new WaitForSeconds(time);
     this.playNewMusic(false);
   }
 
@@ -422,12 +422,12 @@ public class MusicManager : MonoBehaviour
     this.StopCoroutine("fadeMusicOutEnum");
     float aTime = 150f;
     float i = 0.0f;
-    while ((double) i < 1.0)
+    while (i < 1f)
     {
       if (this.musicAudio.volume > this.maxMusicVolume - 0.1f)
         break;
       this.musicAudio.volume = Mathf.Lerp(this.musicAudio.volume, this.maxMusicVolume, i);
-      yield return (object) null;
+      yield return null;
       i += Time.deltaTime / aTime;
     }
     this.musicAudio.volume = this.maxMusicVolume;
@@ -438,12 +438,12 @@ public class MusicManager : MonoBehaviour
     this.StopCoroutine("fadeMusicInEnum");
     float aTime = 150f;
     float i = 0.0f;
-    while ((double) i < 1.0)
+    while (i < 1f)
     {
-      if ((double) this.musicAudio.volume < 0.03)
+      if (this.musicAudio.volume < 0.03)
         break;
       this.musicAudio.volume = Mathf.Lerp(this.musicAudio.volume, 0.0f, i);
-      yield return (object) null;
+      yield return null;
       i += Time.deltaTime / aTime;
     }
     this.musicAudio.volume = 0.0f;
