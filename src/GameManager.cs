@@ -213,12 +213,12 @@ public class GameManager : MonoBehaviour
                             cloneMusic.playNewMusic(false);
                         }
 
-                        if (previousScene == 7 && currentScene == 1)
+                        if (previousScene == IntroScene && currentScene == 1)
                         {
                             cloneMusic.playNewMusic(false);
                         }
 
-                        if (previousScene == 0)
+                        if (previousScene == MainMenuScene)
                         {
                             cloneMusic.playNewMusic(false);
                         }
@@ -228,7 +228,7 @@ public class GameManager : MonoBehaviour
                             cloneMusic.playNewMusic(false);
                         }
 
-                        if (previousScene == 5)
+                        if (previousScene == UpgradeMenuScene)
                         {
                             cloneMusic.playNewMusic(false);
                         }
@@ -255,7 +255,7 @@ public class GameManager : MonoBehaviour
 
                         nextLevelLoading = false;
 
-                        if (previousScene == 0)
+                        if (previousScene == MainMenuScene)
                         {
                             cloneMusic.playNewMusic(true);
                         }
@@ -380,7 +380,7 @@ public class GameManager : MonoBehaviour
                     GroundCritterGenerator.waitTime = 0;
                     fadeOutBegun = false;
                 
-                    if (nextScene != 5 && clonePoncho)
+                    if (nextScene != UpgradeMenuScene && clonePoncho)
                     {
                         ponchoTargetPlane = PlatformerPlayerPlus.currentPlane;
                     }
