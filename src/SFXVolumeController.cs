@@ -16,7 +16,7 @@ public class SFXVolumeController : MonoBehaviour {
 		//set the volumes of the sound fx, so they're not too loud and ear-piercing compared to the music - this only goes for active sound in the level (and not the beginning and end levels)
 		//fade the music in and rescale all existing sound effects to adjust to the max music volume
 		theAudio = GetComponent<AudioSource>();
-		if(!(bool)theAudio || GameManager.theGameManager.currentScene==7 || !(bool)MusicManager.theMusicManager)
+		if(!theAudio || GameManager.theGameManager.currentScene==7 || !MusicManager.theMusicManager)
 		{
 			enabled = false;
 			return;
@@ -29,7 +29,7 @@ public class SFXVolumeController : MonoBehaviour {
 
 		origVolume = theAudio.volume;
 
-		if((bool)MusicManager.theMusicManager && theAudio.volume != origVolume * MusicManager.theMusicManager.maxSFXVolume )
+		if(MusicManager.theMusicManager && theAudio.volume != origVolume * MusicManager.theMusicManager.maxSFXVolume )
 		{
 			theAudio.volume = origVolume * MusicManager.theMusicManager.maxSFXVolume;
 		}

@@ -30,11 +30,11 @@ public class ScreenSetup : MonoBehaviour
 	void setupManagers()
 	{
 		//check if the IM and the GUIM exist
-		if(!(bool)FindObjectOfType(typeof(InventoryManager)))
+		if(!FindObjectOfType(typeof(InventoryManager)))
 		{
 			Instantiate(inventoryManager);
 		}
-		if(!(bool)FindObjectOfType(typeof(GUIManager)))
+		if(!FindObjectOfType(typeof(GUIManager)))
 		{
 			Instantiate(guiManager);
 		}
