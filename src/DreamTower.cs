@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class DreamTower : MonoBehaviour {
 
-    float previousX;
-    float x;
+    float previousZ;
+    float z;
 
 	// Use this for initialization
 	void Start () 
     {
 
-        previousX = 0;
+        previousZ = 0;
 	}
 	
 	// Update is called once per frame
@@ -24,17 +24,17 @@ public class DreamTower : MonoBehaviour {
         bool right = false;
         bool left = false;
 
-        x = PlatformerPlayerPlus.thePlayer.transform.position.z;
+        z = PlatformerPlayerPlus.thePlayer.transform.position.z;
 
-        if (x > -10)
+        if (z > -10)
         {
             return;
         }
 
-        if (x != previousX)
+        if (z != previousZ)
         {
 
-            if (x < previousX)
+            if (z < previousZ)
             {
                 right = true;
             }
@@ -42,7 +42,7 @@ public class DreamTower : MonoBehaviour {
             {
                 left = true;
             }
-            previousX = x;
+            previousZ = z;
 
             Vector3 v = new Vector3(0, 0, 0);
 

@@ -57,7 +57,7 @@ public class Elevator : MonoBehaviour {
 
         yield return new WaitForSeconds(6);
 
-        GameManager.theGameManager.ponchoEntryPosition = new Vector3(00044f, -00011f, 00000f);
+        GameManager.theGameManager.ponchoEntryPosition = new Vector3(44f, -11f, 0f);
         GameManager.theGameManager.nextScene = 49;
 
         GameManager.theGameManager.currentGameState++;

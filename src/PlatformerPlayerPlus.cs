@@ -1241,12 +1241,12 @@ public class PlatformerPlayerPlus : MonoBehaviour
 		yield return new WaitForSeconds(0.015f);
 		if (canUpdateZ == true)
 		{
-			Vector3 theNewTransform = transform.position;
-			theNewTransform.z = planeJumpDistance * currentPlane;
+			Vector3 theNewPosition = transform.position;
+			theNewPosition.z = planeJumpDistance * currentPlane;
 			
 			if(GameManager.theGameManager.currentScene == 25)
 			{
-				theNewTransform.z = -planeJumpDistance * currentPlane;
+				theNewPosition.z = -planeJumpDistance * currentPlane;
 			}
 			else
 			{
@@ -1255,31 +1255,31 @@ public class PlatformerPlayerPlus : MonoBehaviour
 					case -1:
 						if (!isInFarLayer)
 						{
-							theNewTransform.z = planeJumpDistance;
+							theNewPosition.z = planeJumpDistance;
 						}
 						else
 						{
-							theNewTransform.z = -100;
+							theNewPosition.z = -100;
 						}
 						break;
 					case 0:
 						if (!isInFarLayer)
 						{
-							theNewTransform.z = 0;
+							theNewPosition.z = 0;
 						}
 						else
 						{
-							theNewTransform.z = -120;
+							theNewPosition.z = -120;
 						}
 						break;
 					case 1:
 						if (!isInFarLayer)
 						{
-							theNewTransform.z = -planeJumpDistance;
+							theNewPosition.z = -planeJumpDistance;
 						}
 						else
 						{
-							theNewTransform.z = -140;
+							theNewPosition.z = -140;
 						}
 						break;
 					default:
@@ -1287,9 +1287,9 @@ public class PlatformerPlayerPlus : MonoBehaviour
 				}
 			}
 				
-			if (transform.localPosition.z - theNewTransform.z > 0.05f || transform.localPosition.z - theNewTransform.z < -0.05f)
+			if (transform.localPosition.z - theNewPosition.z > 0.05f || transform.localPosition.z - theNewPosition.z < -0.05f)
 			{
-				transform.localPosition = theNewTransform;
+				transform.localPosition = theNewPosition;
 			}
 
 			if (isPlaneJumping)
