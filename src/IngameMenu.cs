@@ -909,22 +909,22 @@ public class IngameMenu : MonoBehaviour {
 		
 		if(currentlySelectedMenuItem == 0 && !hasMoved) //effects volume
 		{
-			float t = Mathf.Clamp01(gameVolume + (MySign(gamepadAim) * 0.1f));			
+			float newGameVolume = Mathf.Clamp01(gameVolume + (MySign(gamepadAim) * 0.1f));			
 			
-			if(t != gameVolume)
+			if(newGameVolume != gameVolume)
 			{
-				gameVolume = t;
+				gameVolume = newGameVolume;
 				SetSFXVolume(gameVolume);
 			}			
 		}
 		
 		if(currentlySelectedMenuItem == 1 && !hasMoved) //music volume
 		{
-			float u = Mathf.Clamp01(musicVolume + (MySign(gamepadAim) * 0.1f));			
+			float newMusicVolume = Mathf.Clamp01(musicVolume + (MySign(gamepadAim) * 0.1f));			
 				
-			if(u != musicVolume)
+			if(newMusicVolume != musicVolume)
 			{
-				musicVolume = u;
+				musicVolume = newMusicVolume;
 				SetMusicVolume(musicVolume);
 			}			
 		}

@@ -125,11 +125,11 @@ public class IngameMenuGamepad : MonoBehaviour
 		}
 		if (pauseEnabled)
 		{
-			if (currentMenuComponent == new IngameMenuGamepad.MenuComponentMethod(MainMenuComponent))
+			if (currentMenuComponent == MainMenuComponent)
 			{
 				updateMenuElements();
 			}
-			else if (currentMenuComponent == new IngameMenuGamepad.MenuComponentMethod(QuitMenuComponent))
+			else if (currentMenuComponent == QuitMenuComponent)
 			{
 				updateQuitMenuElements();
 			}
@@ -592,7 +592,7 @@ public class IngameMenuGamepad : MonoBehaviour
 
 	private void handleSelection()
 	{
-		if (currentMenuComponent == new IngameMenuGamepad.MenuComponentMethod(SettingsComponent))
+		if (currentMenuComponent == SettingsComponent)
 		{
 			GUI.FocusControl(settingsOptions[currentlySelectedMenuItem]);
 		}

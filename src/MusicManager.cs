@@ -106,7 +106,7 @@ public class MusicManager : MonoBehaviour
     }
     if (IngameMenu.pauseEnabled || IngameMenuGamepad.pauseEnabled)
       return;
-    if (GameManager.theGameManager.currentScene == 19 || GameManager.theGameManager.currentScene == 54 || (GameManager.theGameManager.currentScene == 55 || GameManager.theGameManager.currentScene == 51) || GameManager.theGameManager.currentScene == 56)
+    if (GameManager.theGameManager.currentScene == 19 || GameManager.theGameManager.currentScene == 54 || GameManager.theGameManager.currentScene == 55 || GameManager.theGameManager.currentScene == 51 || GameManager.theGameManager.currentScene == 56)
       this.musicAudio.volume = 0.0f;
     if (GameManager.theGameManager.currentScene == 0 || GameManager.theGameManager.currentScene == 8)
       this.musicAudio.volume = 0.0f;
@@ -449,9 +449,9 @@ public class MusicManager : MonoBehaviour
     this.musicAudio.volume = 0.0f;
   }
 
-  public void useLowPass(bool b)
+  public void useLowPass(bool lowPassOn)
   {
-    if (!b)
+    if (!lowPassOn)
       this.normal.TransitionTo(0.9f);
     else
       this.behind.TransitionTo(0.9f);

@@ -3,7 +3,7 @@ using System.Collections;
  
 public class UnlockMessage : MonoBehaviour 
 {
-	private static GameObject player;
+	private static GameObject mainCamera;
 	
 	private bool fadeInStarted;
 	private bool fadeOutStarted;
@@ -13,30 +13,28 @@ public class UnlockMessage : MonoBehaviour
 	{
 		GetComponent<Renderer>().material.color = Color.clear;
 
-		if (player == null) 
+		if (mainCamera == null) 
 		{
-			player = GameObject.FindGameObjectWithTag("MainCamera");
+			mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 		}
 	}
 
 	void Update ()
 	{
-		if (player == null) 
+		if (mainCamera == null) 
 		{
-			player = GameObject.FindGameObjectWithTag("MainCamera");
+			mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 		}
 
 		// Fade in and out the unlock message
 		if (!fadeInStarted && !shouldFadeOut) 
 		{
-			Color fadeColour = Color.white;
-			StartCoroutine("fadeTextureColourToAlpha", fadeColour);
+			StartCoroutine("fadeTextureColourToAlpha", Color.white);
 			StartCoroutine("wait", 6);
 			fadeInStarted = true;
 		}
 		
-		Vector3 playerPosition = new Vector3 (player.transform.position.x, player.transform.position.y + 1, player.transform.position.z - 250);
-		this.transform.position = playerPosition;
+		this.transform.position = new Vector3 (mainCamera.transform.position.x, mainCamera.transform.position.y + 1, mainCamera.transform.position.z - 250);
 	}
 
 	IEnumerator wait(float time) 
